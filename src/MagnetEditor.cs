@@ -1,0 +1,52 @@
+using UnityEngine;
+
+
+//NOTE 
+//This script is not Functional and can be left alone.
+
+//The Intended purpose below was to give me an editor button so I could alter the magnets state by clicking a button, but now that  have a script that's really easy to use, this can definitely not be used. 
+public class MagnetEditor : MonoBehaviour
+{
+    private MagnetAttraction attractScript;
+    private MagnetConnection connectscript;
+    private MagnetState stateScript;
+    private MagnetJuice juiceScript;
+    [ContextMenu("Flip Magnet")]
+    private void flip()
+    {
+        flipMagnet();
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    public void flipMagnet()
+    {
+        stateScript = GetComponent<MagnetState>();
+        juiceScript = GetComponentInChildren<MagnetJuice>();
+        // Equal to blue calls makeBlue, so this re-applies the current colour rather than flipping
+        // it.
+        if (stateScript.currentState == states.blue)
+        {
+            //make blue  
+            stateScript.makeBlue();
+            // False runtime flag skips the flash and particles; BecomeRed false sets blue trail
+            // colours in both branches.
+            juiceScript.changeState(false, false);
+        }
+        else
+        {
+            //else, make red 
+            stateScript.makeRed();
+            juiceScript.changeState(false, false);
+        }
+    }
+}
