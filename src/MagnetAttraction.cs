@@ -82,8 +82,7 @@ public class MagnetAttraction : MonoBehaviour
         // Mirrors MagnetConnection each frame; FixedUpdate only steers while this is false.
         currentlyConnected = connectScript.connected;
 
-        // currentZone is only ever set to "none" here, so when it is not "none" beingAttracted is
-        // forced false every frame.
+        // currentZone holds the tag of the buffer zone the magnet is in, "none" once it leaves.
         if (currentZone != "none")
         {
             //We check if we are supposed to be within the attractable zone 
@@ -300,6 +299,7 @@ public class MagnetAttraction : MonoBehaviour
             }
             
             //if the attraction is one that is allowed, we store it's value in a Zone string variable 
+            currentZone = collision.gameObject.tag;
             beingAttracted = true;
 
             //We get a GameObject which acts as a target that the magnet can head towards, the collider's parent.

@@ -34,7 +34,7 @@ public class MagnetEditor : MonoBehaviour
         juiceScript = GetComponentInChildren<MagnetJuice>();
         // Equal to blue calls makeBlue, so this re-applies the current colour rather than flipping
         // it.
-        if (stateScript.currentState == states.blue)
+        if (stateScript.currentState == MagnetState.States.Blue)
         {
             //make blue  
             stateScript.makeBlue();

@@ -103,7 +103,7 @@ public class keyScript : MonoBehaviour
         }
         else 
         {
-            hudScript.showHUD();
+            hudScript.displayHUD();
         }
     }    
 }

@@ -41,9 +41,9 @@ public class resetLevel : MonoBehaviour
     //reloads the current scene
     public void Reset()
     {
-        // Only gameScene levels reload; any other type leaves everything unchanged, including
+        // Only Platformer levels reload; any other type leaves everything unchanged, including
         // resetting.
-        if(levelManagementScript.currentLevelType == levelManager.levelType.gameScene)
+        if(levelManagementScript.currentLevelType == levelManager.Type.Platformer)
         {
             Scene myScene = SceneManager.GetActiveScene();
             transitionManagmentScript.loadNewLevel(myScene.name, transitionManager.TransitionType.Reset);

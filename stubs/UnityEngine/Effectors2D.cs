@@ -1,0 +1,12 @@
+// Stand-in for the engine's 2D area effector (UnityEngine.AreaEffector2D): plain physics, see shared/DESIGN.md.
+namespace UnityEngine
+{
+    // Pushes what is inside the trigger colliders of its object; Physics2D.Step applies it.
+    public class AreaEffector2D : Behaviour
+    {
+        public int colliderMask = -1;
+        // World angle in degrees.
+        public float forceAngle;
+        public float forceMagnitude;
+    }
+}
