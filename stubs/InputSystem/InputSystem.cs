@@ -12,12 +12,12 @@ namespace UnityEngine.InputSystem
         // The scheme the device last switched to; null until a switch.
         internal static string scheme;
 
-        // At the start of each frame: a hold held long enough (unscaled time) is performed.
+        // At the start of each frame: a hold held long enough (unscaled time, less float drift) is performed.
         internal static void Tick()
         {
             foreach (InputAction action in holds.ToArray())
             {
-                if (Time.realtimeSinceStartup - action.pressTime >= action.holdTime)
+                if (Time.realtimeSinceStartup - action.pressTime >= action.holdTime - 1e-4f)
                 {
                     holds.Remove(action);
                     action.Raise(InputActionPhase.Performed);
@@ -54,7 +54,7 @@ namespace UnityEngine.InputSystem
             InputSystem.scheme = controlScheme;
             foreach (PlayerInput pi in PlayerInput.Live())
             {
-                pi.controlsChangedEvent.Invoke(pi);
+                PlayerInput.Call(() => pi.controlsChangedEvent.Invoke(pi));
             }
         }
     }

@@ -59,8 +59,21 @@ namespace UnityEngine.InputSystem
             {
                 if (ev.actionId == id)
                 {
-                    ev.Invoke(context);
+                    Call(() => ev.Invoke(context));
                 }
+            }
+        }
+
+        // As the input system does, an exception in a callback is printed and the rest go on.
+        internal static void Call(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (Exception e)
+            {
+                Engine.Report(e);
             }
         }
 

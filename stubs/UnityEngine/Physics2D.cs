@@ -160,7 +160,9 @@ namespace UnityEngine
                 {
                     Rigidbody2D ra = owner[i], rb = owner[j];
                     bool trigger = cols[i].isTrigger || cols[j].isTrigger;
-                    if ((ra == null && rb == null) || ra == rb || (!trigger && (joined.Contains((ra, rb)) || joined.Contains((rb, ra))))
+                    // Solid contacts need a dynamic body: kinematic ones don't touch static or kinematic colliders.
+                    bool dynamic = (ra != null && !ra.isKinematic) || (rb != null && !rb.isKinematic);
+                    if ((ra == null && rb == null) || ra == rb || (!trigger && (!dynamic || joined.Contains((ra, rb)) || joined.Contains((rb, ra))))
                         || !Overlap(cols[i], cols[j], out float ox, out float oy) || ox < -Skin || oy < -Skin)
                         continue;
                     bool first = cols[i].GetInstanceID() < cols[j].GetInstanceID();

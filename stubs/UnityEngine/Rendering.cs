@@ -138,7 +138,7 @@ namespace UnityEngine.Experimental.Rendering.Universal
     {
         public Color color = Color.white;
         public float intensity = 1f;
-        [SerializeField] Vector2 m_ShapeLightFalloffOffset;
+        [SerializeField] Vector2 m_ShapeLightFalloffOffset = Vector2.zero;
 
         public Vector2 shapeLightFalloffOffset { get { return m_ShapeLightFalloffOffset; } }
     }
