@@ -45,7 +45,8 @@ namespace Example
             int ground = Make.Mask(Layers.Ground);
             int groundAndMoving = Make.Mask(Layers.Ground, Layers.MovingPlatform);
 
-            Make.Add<Rigidbody2D>(root, "freezeRotation", true, "gravityScale", 1f);
+            PhysicsMaterial2D slippy = new PhysicsMaterial2D { name = "No Friction", friction = 0f };
+            Make.Add<Rigidbody2D>(root, "freezeRotation", true, "gravityScale", 1f, "sharedMaterial", slippy);
             Make.Box(root, 1f, 1.6f);
             // The pickup reach, on a child on a layer nothing else listens to: Carry.OnTriggerStay2D
             // hears the layer-9 pickup triggers that overlap it through the body.

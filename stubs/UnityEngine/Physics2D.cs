@@ -137,7 +137,14 @@ namespace UnityEngine
                         rb.position += n * Mathf.Min(ox, oy);
                         float into = Vector2.Dot(rb.velocity, n);
                         if (into < 0f)
+                        {
                             rb.velocity -= n * into;
+                            // Friction takes at most its share of the lost speed from the sliding speed.
+                            Vector2 t = new Vector2(-n.y, n.x);
+                            float slide = Vector2.Dot(rb.velocity, t);
+                            float friction = Mathf.Sqrt(Friction(cols[i]) * Friction(cols[j]));
+                            rb.velocity += t * (Mathf.MoveTowards(slide, 0f, -into * friction) - slide);
+                        }
                         moved = true;
                     }
                     if (!moved)
@@ -175,6 +182,12 @@ namespace UnityEngine
             foreach (KeyValuePair<(Collider2D, Collider2D), bool> c in before)
                 if (!now.ContainsKey(c.Key))
                     Tell(c.Key.Item1, c.Key.Item2, c.Value, "Exit");
+        }
+
+        static float Friction(Collider2D c)
+        {
+            PhysicsMaterial2D m = c.sharedMaterial ?? (c.attachedRigidbody != null ? c.attachedRigidbody.sharedMaterial : null);
+            return m != null ? m.friction : 0.4f;
         }
 
         // Sends a contact message to both sides that are still in the scene.
