@@ -6,25 +6,21 @@ public class rebindSaveLoad : MonoBehaviour
 {
     // Set by the character's Pause when it wakes.
     public PlayerInput pi;
-    bool loaded;
 
-    void Update()
+    // The character in the first scene wakes before any Start, so pi is set by now; the overrides
+    // go on before the prompts draw their icons.
+    void Start()
     {
-        // The character wakes after the Manager starts, so the saved overrides go on once pi is set.
-        if (pi != null && !loaded)
+        foreach (InputActionMap map in pi.actions.actionMaps)
         {
-            loaded = true;
-            foreach (InputActionMap map in pi.actions.actionMaps)
+            foreach (InputAction action in map.actions)
             {
-                foreach (InputAction action in map.actions)
+                for (int i = 0; i < action.bindings.Count; i++)
                 {
-                    for (int i = 0; i < action.bindings.Count; i++)
+                    string path = PlayerPrefs.GetString(map.name + "/" + action.name + "/" + i);
+                    if (path != "")
                     {
-                        string path = PlayerPrefs.GetString(map.name + "/" + action.name + "/" + i);
-                        if (path != "")
-                        {
-                            action.ApplyBindingOverride(i, path);
-                        }
+                        action.ApplyBindingOverride(i, path);
                     }
                 }
             }

@@ -1,0 +1,446 @@
+using Character;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    // The robot and the magnet in "W1 Level 1": spawn x 0, magnet x 4, blue panel at x 8 y 5 with its field down to y 2,
+    // red floor panel at x 12, sticky magnet x 13, the doors pair at x 33.
+    public class CharacterTests : World
+    {
+        static GameObject Magnet { get { return Find("Magnet"); } }
+
+        static T Of<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
+
+        // Runs frames until a physics step has run.
+        static void Step()
+        {
+            float t = Time.fixedTime;
+            while (Time.fixedTime == t) Frames(1);
+        }
+
+        // A press of Throw short of the hold time, beside the magnet: it is taken and the next release throws.
+        static void PickUpMagnet()
+        {
+            Put(Player, 3f, 0.8f);
+            Frames(3);
+            Tap("Throw");
+        }
+
+        // The magnet pulled up by the blue field sticks under the panel's left end (x 7, y 4.1); the robot grabs it and
+        // hangs from it.
+        static void HoldConnectedMagnet()
+        {
+            Put(Magnet, 7f, 3.5f);
+            Frames(20);
+            Put(Player, 6.2f, 3.6f);
+            Frames(1);
+            Tap("Throw");
+        }
+
+        // The top door of the doors pair, a mover, put down to touch the top of something standing on the floor.
+        static void CrushFromAbove(float x, float height)
+        {
+            Put(Find("Doors Top").transform.GetChild(0).gameObject, x, height + 1.25f);
+        }
+
+        // Starts aiming with the gamepad: Throw held past the hold time, then the stick pushed.
+        static void Aim(float x, float y)
+        {
+            Device.SwitchScheme("Gamepad");
+            Press("Throw");
+            Frames(30);
+            Press("Aim", x, y);
+            Frames(12);
+        }
+
+        [Fact]
+        public void J1_Walk_AcceleratesToMaxSpeedFacingItsWay()
+        {
+            Start("W1 Level 1");
+            Rigidbody2D body = Of<Rigidbody2D>(Player);
+            Animator anim = Player.GetComponentInChildren<Animator>();
+            Press("Movement", -1f);
+            Frames(1);
+            float v = body.velocity.x;
+            Frames(6);
+            // Five steps of maxAcceleration 52 x 0.02 s on the ground.
+            Assert.Equal(v - 5.2f, body.velocity.x, 3);
+            Assert.Equal(-1f, Player.transform.localScale.x);
+            Assert.Equal(2f, anim.GetFloat("Running"));
+            Frames(30);
+            Assert.Equal(-10f, body.velocity.x, 3);
+
+            // In the air the change is maxAirAcceleration 50 x 0.02 s a step.
+            Put(Player, 0f, 8f);
+            Press("Movement", 1f);
+            Frames(1);
+            v = body.velocity.x;
+            Frames(6);
+            Assert.Equal(v + 5f, body.velocity.x, 3);
+            Assert.Equal(1f, Player.transform.localScale.x);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J2_Jump_RisesAtTheJumpSpeedAndLands()
+        {
+            Start("W1 Level 1");
+            Jump jump = Of<Jump>(Player);
+            Animator anim = Player.GetComponentInChildren<Animator>();
+            Juice juice = Player.GetComponentInChildren<Juice>();
+            ParticleSystem small = (ParticleSystem)Field(juice, "smallLandParticles"), big = (ParticleSystem)Field(juice, "landParticles");
+            small.Stop();
+            big.Stop();
+            Press("Jump");
+            Step();
+            Assert.Equal(Mathf.Sqrt(2f * 9.81f * 7.3f), jump.velocity.y, 3);
+            Assert.True(anim.GetBool("Jump"));
+            Assert.False(anim.GetBool("Landed"));
+            Frames(3);
+            Assert.Equal(3f, jump.body.gravityScale);
+            // Let go while rising: the heavier gravity.
+            Release("Jump");
+            Frames(2);
+            Assert.True(jump.body.velocity.y > 0f);
+            Assert.Equal(6.17f, jump.body.gravityScale);
+            Frames(60);
+            Assert.Equal(0.8f, Player.transform.position.y, 2);
+            Assert.True(anim.GetBool("Landed"));
+            Assert.True(small.isPlaying || big.isPlaying);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J3_PickUp_TakesTheMagnetInReach()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            Carry carry = Of<Carry>(Player);
+            Put(Player, 3f, 0.8f);
+            Frames(3);
+            Assert.True(Find("Pickup Indicator").activeSelf);
+            Assert.Equal(magnet.transform.position, Find("Pickup Indicator").transform.position);
+            Press("Throw");
+            Frames(2);
+            HingeJoint2D joint = Of<HingeJoint2D>(Player);
+            Assert.Same(magnet, carry.theObject);
+            Assert.True(joint.enabled);
+            Assert.Same(Of<Rigidbody2D>(magnet), joint.connectedBody);
+            Assert.True(Find("Holding Hands").activeSelf);
+            Assert.False(Find("Normal Hands").activeSelf);
+            Assert.Equal("Character", Find("Frame").GetComponent<SpriteRenderer>().sortingLayerName);
+            uiMagnetButton hud = Find<uiMagnetButton>();
+            Assert.Same(magnet, hud.currentMagnet);
+            Assert.Equal((Color)Field(hud, "redColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J4_AimAndThrow_FliesAlongTheDrawnTrajectory()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            PickUpMagnet();
+            Aim(1f, 0f);
+            Throw thrower = Of<Throw>(Player);
+            Assert.True(thrower.currentlyAiming);
+            Assert.Equal(new Vector2(1f, 0f), thrower.dir_Actual);
+            // p0 + v t + g t^2 / 2, a point every 0.05 s, with the magnet's own gravity (scale 2); from 0.3 s the
+            // points reach into the floor and stop.
+            GameObject[] points = (GameObject[])Field(Player.GetComponentInChildren<Points>(), "points");
+            Vector3 start = thrower.trajectoryStartingPoint.position;
+            Vector3 p4 = points[4].transform.position;
+            Assert.Equal(start.x + 20f * 0.2f, p4.x, 3);
+            Assert.Equal(start.y - 0.5f * 19.62f * 0.04f, p4.y, 3);
+            Assert.True(points[5].activeSelf);
+            Assert.False(points[6].activeSelf);
+            Assert.False(points[9].activeSelf);
+
+            Release("Throw");
+            Step();
+            Assert.Equal(20f, Of<Rigidbody2D>(magnet).velocity.x, 3);
+            Carry carry = Of<Carry>(Player);
+            Assert.Null(carry.theObject);
+            Assert.False(carry.carryingAnObject);
+            Assert.False(Of<HingeJoint2D>(Player).enabled);
+            Assert.True(Find("Normal Hands").activeSelf);
+
+            // Taken again, a release short of the hold time throws at quickThrowForce, the stick's y at least 0.4.
+            Frames(10);
+            Release("Aim");
+            Put(magnet, 4f, 0.4f);
+            PickUpMagnet();
+            Press("Aim", 1f, 0f);
+            Press("Throw");
+            Frames(2);
+            Release("Throw");
+            Step();
+            Assert.Equal(10f, Of<Rigidbody2D>(magnet).velocity.x, 3);
+            Assert.Equal(4f - 2f * 9.81f * 0.02f, Of<Rigidbody2D>(magnet).velocity.y, 3);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J5_Drop_JumpLetsGoOfAConnectedMagnet()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            HoldConnectedMagnet();
+            Carry carry = Of<Carry>(Player);
+            Assert.True(carry.holdingAConnectedMagnet);
+            Press("Jump");
+            Step();
+            Assert.False(carry.carryingAnObject);
+            Assert.False(Of<HingeJoint2D>(Player).enabled);
+            Assert.True(Of<MagnetConnection>(magnet).connected);
+            Assert.Equal(Vector2.zero, Of<Rigidbody2D>(magnet).velocity);
+            // No jump either: the press went to the drop.
+            Assert.True(Of<Rigidbody2D>(Player).velocity.y <= 0f);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J6_SwitchColour_LetsGoOfThePanelAndTurnsBlue()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            HoldConnectedMagnet();
+            linePower line = Find<linePower>();
+            Assert.True(line.powerIsOn);
+            Tap("Action");
+            MagnetAttraction attraction = Of<MagnetAttraction>(magnet);
+            MagnetConnection connection = Of<MagnetConnection>(magnet);
+            Assert.False(attraction.magnetIsRed);
+            Assert.Equal("Red Buffer Zone", attraction.attractTo);
+            Assert.Equal("Metallic Red", connection.attatchTo);
+            Assert.Equal(14, Find("Poles").layer);
+            Assert.True(Find("Flash").GetComponent<SpriteRenderer>().enabled);
+            Assert.True(Find("Change State Particles").GetComponent<ParticleSystem>().isPlaying);
+            uiMagnetButton hud = Find<uiMagnetButton>();
+            Assert.Equal((Color)Field(hud, "blueColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
+            // Off the panel, which has said so: the power line is off.
+            Assert.False(connection.connected);
+            Assert.False(Of<Rigidbody2D>(magnet).isKinematic);
+            Assert.Null(magnet.transform.parent);
+            Assert.Equal(6, magnet.layer);
+            Assert.False(line.powerIsOn);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J7_SquashedCharacter_DiesAndTheLevelResets()
+        {
+            Start("W1 Level 1");
+            GameObject robot = Player;
+            Put(robot, 28f, 0.8f);
+            Frames(2);
+            CrushFromAbove(28f, 1.6f);
+            Frames(2);
+            Hurt hurt = Of<Hurt>(robot);
+            Assert.True(hurt.dead);
+            Assert.False(hurt.myInput.enabled);
+            Assert.False(((GameObject)Field(hurt, "spriteLayer")).activeSelf);
+            Assert.True(((ParticleSystem)Field(hurt, "deathParticles")).isPlaying);
+            Frames(55);
+            Assert.Same(robot, Player);
+            Frames(10);
+            transitionManager transitions = Find<transitionManager>();
+            Assert.True(transitions.transitionActive);
+            Assert.Equal(transitionManager.TransitionType.Reset, Field(transitions, "currentTransitionType"));
+            Frames(40);
+            Assert.NotSame(robot, Player);
+            Assert.Equal("W1 Level 1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J8_MagnetInField_IsAttractedWhileHeldAndLeavingClearsIt()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            PickUpMagnet();
+            // Held at the hand, inside the blue field that hangs from y 5 to y 2.
+            Put(Player, 7.2f, 3.2f);
+            Frames(5);
+            Carry carry = Of<Carry>(Player);
+            Assert.True(Of<MagnetAttraction>(magnet).beingAttracted);
+            Assert.True(carry.holdingAnAttractedMagnet);
+            Assert.Equal(90f, Of<HingeJoint2D>(Player).limits.min);
+            Assert.Equal(2f, Field(Of<Move>(Player), "airAccelToUse"));
+
+            Put(Player, 3f, 0.8f);
+            Frames(5);
+            Assert.False(Of<MagnetAttraction>(magnet).beingAttracted);
+            Assert.Equal(20f, Of<HingeJoint2D>(Player).limits.min);
+            Assert.Equal(50f, Field(Of<Move>(Player), "airAccelToUse"));
+            NoErrors();
+        }
+
+        [Fact]
+        public void J9_MagnetTouchingPanel_SticksToIt()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            Put(magnet, 8.5f, 3.5f);
+            Frames(20);
+            MagnetConnection connection = Of<MagnetConnection>(magnet);
+            Rigidbody2D body = Of<Rigidbody2D>(magnet);
+            Assert.True(connection.connected);
+            Assert.True(body.isKinematic);
+            Assert.Same(Find("Blue Panel").transform.GetChild(0), magnet.transform.parent);
+            Assert.Equal(15, magnet.layer);
+            Assert.Equal(1, Find("Poles").layer);
+            Assert.Equal(10f, body.mass);
+            Assert.True(body.freezeRotation);
+            // Snapped 0.9 below the panel, x kept within its range.
+            Assert.Equal(0.5f, magnet.transform.localPosition.x, 3);
+            Assert.Equal(-0.9f, magnet.transform.localPosition.y, 3);
+            Assert.True(Find<linePower>().powerIsOn);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J10_StickyMagnet_SticksToTheRedPanelItFallsOn()
+        {
+            Start("W1 Level 1", 30);
+            GameObject sticky = Find("Sticky Magnet");
+            Assert.True(Of<Rigidbody2D>(sticky).isKinematic);
+            Assert.Same(Find("Red Panel").transform.GetChild(0), sticky.transform.parent);
+            NoErrors();
+        }
+
+        [Fact]
+        public void J11_SquashedMagnet_IsDestroyedAndRespawns()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            PickUpMagnet();
+            Tap("Throw");
+            Frames(10);
+            uiMagnetButton hud = Find<uiMagnetButton>();
+            Assert.True(hud.magnetIsAwake);
+            Put(Player, 0f, 0.8f);
+            Put(magnet, 28f, 0.4f);
+            Frames(2);
+            CrushFromAbove(28f, 0.8f);
+            Frames(25);
+            MagnetDestroy destroy = Of<MagnetDestroy>(magnet);
+            Assert.False(destroy.dead);
+            Frames(10);
+            Assert.True(destroy.dead);
+            Assert.False(((GameObject)Field(destroy, "spriteLayer")).activeSelf);
+            Assert.False(hud.magnetIsAwake);
+            Assert.Equal((Color)Field(hud, "offColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
+            Assert.True(((ParticleSystem)Field(destroy, "deathParticles")).isPlaying);
+            Frames(65);
+            Assert.True(magnet == null);
+            Assert.Equal(new Vector3(4f, 1f, 0f), Find("Magnet Spawn").transform.position);
+            Assert.NotNull(Magnet);
+            NoErrors();
+        }
+
+        [Theory]
+        [InlineData(4, true)]
+        [InlineData(14, false)]
+        public void Jump_PressBeforeLandingIsBufferedForJumpBuffer(int framesEarly, bool jumps)
+        {
+            Start("W1 Level 1");
+            // Dropped from y 8, the robot lands 30 frames later, long after its coyote time.
+            Put(Player, 0f, 8f);
+            Frames(30 - framesEarly);
+            Tap("Jump", 1);
+            Frames(framesEarly + 6);
+            Assert.Equal(jumps, Player.transform.position.y > 1.2f);
+        }
+
+        [Theory]
+        [InlineData(2, true)]
+        [InlineData(12, false)]
+        public void Jump_JustAfterLeavingAnEdgeIsCoyoteTime(int framesLate, bool jumps)
+        {
+            Start("W1 Level 1");
+            // Off the right edge of the bolt doors' top leaf (x 50.5, y 6).
+            Put(Player, 50f, 6.8f);
+            Frames(5);
+            Press("Movement", 1f);
+            Ground ground = Of<Ground>(Player);
+            for (int i = 0; i < 60 && ground.GetOnGround(); i++) Frames(1);
+            Frames(framesLate);
+            Tap("Jump", 1);
+            Frames(3);
+            Assert.Equal(jumps, Of<Rigidbody2D>(Player).velocity.y > 5f);
+        }
+
+        [Theory]
+        [InlineData(0.1f, false, 20f)]
+        [InlineData(0.3f, true, 20f)]
+        [InlineData(1f, true, 60f)]
+        public void Aim_CancelZoneKeepsTheMagnetAndWeakZoneKeepsTheArmLoose(float stick, bool thrown, float limit)
+        {
+            Start("W1 Level 1");
+            PickUpMagnet();
+            Aim(stick, 0f);
+            Throw thrower = Of<Throw>(Player);
+            Assert.Equal(stick < 0.4f, thrower.tooWeak);
+            Assert.Equal(limit, Of<HingeJoint2D>(Player).limits.min);
+            Release("Throw");
+            Step();
+            Assert.Equal(!thrown, Of<Carry>(Player).carryingAnObject);
+            Assert.Equal(thrown, Of<Rigidbody2D>(Magnet).velocity.x > 1f);
+        }
+
+        [Theory]
+        [InlineData(8f, 3f, true)]
+        [InlineData(12f, 1f, false)]
+        public void Attraction_OnlyByAFieldTaggedAsTheMagnetsAttractTo(float x, float y, bool attracted)
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            // Red: attracted by the blue field at x 8, not by the red one at x 12.
+            Put(magnet, x, y);
+            Frames(3);
+            Assert.Equal(attracted, Of<MagnetAttraction>(magnet).beingAttracted);
+            Assert.Equal(attracted, Of<Rigidbody2D>(magnet).velocity.y > 0f);
+        }
+
+        [Fact]
+        public void Connection_NoReconnectRightAfterADisconnect()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            HoldConnectedMagnet();
+            // The press's start disconnects and turns the magnet blue, its perform turns it red again (UseMagnet.OnAction
+            // takes every phase), still touching the blue panel.
+            Press("Action");
+            Step();
+            Assert.False(Of<MagnetConnection>(magnet).connected);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Arms_OverStretchedDropsOrThrowsWhileAiming(bool aiming)
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            PickUpMagnet();
+            if (aiming)
+            {
+                Press("Throw");
+                Frames(30);
+            }
+            // Pulled 3 units from the hand in a frame without a physics step, so the joint doesn't bring it back.
+            Time.timeScale = 0f;
+            Put(magnet, 0.5f, 3f);
+            Frames(1);
+            Time.timeScale = 1f;
+            Step();
+            Assert.False(Of<Carry>(Player).carryingAnObject);
+            // Dropped: no throw speed; aiming: thrown along the default aim (0.7, 0.7) at aimThrowForce.
+            Assert.Equal(aiming ? 14f : 0f, Of<Rigidbody2D>(magnet).velocity.x, 3);
+        }
+    }
+}
