@@ -152,6 +152,21 @@ namespace Tests
             NoErrors();
         }
 
+        // A character that wakes with no Manager counts as in a test level: Pause reloads the scene.
+        [Fact]
+        public void PauseWithoutAManagerReloadsTheScene()
+        {
+            Start("W1 Level 1");
+            Object.Destroy(GameObject.FindGameObjectWithTag("Manager"));
+            Object.Destroy(Player);
+            Frames(1);
+            GameObject lone = Object.Instantiate(Example.Prefabs.Character, new Vector3(0f, 1f, 0f), Quaternion.identity);
+            Frames(2);
+            Tap("Pause");
+            Assert.True(lone == null);
+            Assert.Equal("W1 Level 1", Scene);
+        }
+
         [Fact]
         public void J25_HoldingResetGrowsTheButtonAndReloadsThePlatformerLevel()
         {
@@ -353,6 +368,8 @@ namespace Tests
             Assert.Equal(kept ? 0.5f : 0.4f, oms.ax_defaultHold);
             Assert.Equal(kept ? 0.5f : 0.4f, InputSystem.settings.defaultHoldTime);
             Assert.Equal(kept ? "<Keyboard>/k" : "<Keyboard>/leftShift", Act("Action").bindings[1].effectivePath);
+            // The HUD's prompt is drawn with the saved key from the start.
+            Assert.Equal(kept ? "K" : "", Label("Magnet Key"));
             NoErrors();
         }
 
