@@ -36,9 +36,6 @@ namespace UnityEngine.Events
 
         public int GetPersistentEventCount() { return calls.Count; }
         public Object GetPersistentTarget(int index) { return calls[index].target; }
-        public string GetPersistentMethodName(int index) { return calls[index].method; }
-
-        public void RemoveAllListeners() { runtime.Clear(); }
 
         internal UnityEventBase Copy(Func<Object, Object> remap)
         {
@@ -96,14 +93,12 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction call) { runtime.Remove(call); }
         public void Invoke() { InvokeAll(new object[0]); }
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { runtime.Remove(call); }
         public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
     }
 }

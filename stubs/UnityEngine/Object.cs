@@ -168,8 +168,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, false); }
     }
 
     public class Component : Object
@@ -247,7 +245,5 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
 
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }
