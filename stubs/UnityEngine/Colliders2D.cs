@@ -64,7 +64,6 @@ namespace UnityEngine
     public class PhysicsMaterial2D : Object
     {
         public float friction = 0.4f;
-        public float bounciness;
     }
 
     // A contact as one side sees it: the other side and the speed between them.
