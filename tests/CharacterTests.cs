@@ -12,8 +12,6 @@ namespace Tests
     {
         static GameObject Magnet { get { return Find("Magnet"); } }
 
-        static T Of<T>(GameObject go) where T : Component { return go.GetComponent<T>(); }
-
         // Runs frames until a physics step has run.
         static void Step()
         {
@@ -60,7 +58,7 @@ namespace Tests
         public void J1_Walk_AcceleratesToMaxSpeedFacingItsWay()
         {
             Start("W1 Level 1");
-            Rigidbody2D body = Of<Rigidbody2D>(Player);
+            Rigidbody2D body = Player.GetComponent<Rigidbody2D>();
             Animator anim = Player.GetComponentInChildren<Animator>();
             Press("Movement", -1f);
             Frames(1);
@@ -88,7 +86,7 @@ namespace Tests
         public void J2_Jump_RisesAtTheJumpSpeedAndLands()
         {
             Start("W1 Level 1");
-            Jump jump = Of<Jump>(Player);
+            Jump jump = Player.GetComponent<Jump>();
             Animator anim = Player.GetComponentInChildren<Animator>();
             Juice juice = Player.GetComponentInChildren<Juice>();
             ParticleSystem small = (ParticleSystem)Field(juice, "smallLandParticles"), big = (ParticleSystem)Field(juice, "landParticles");
@@ -118,17 +116,17 @@ namespace Tests
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
-            Carry carry = Of<Carry>(Player);
+            Carry carry = Player.GetComponent<Carry>();
             Put(Player, 3f, 0.8f);
             Frames(3);
             Assert.True(Find("Pickup Indicator").activeSelf);
             Assert.Equal(magnet.transform.position, Find("Pickup Indicator").transform.position);
             Press("Throw");
             Frames(2);
-            HingeJoint2D joint = Of<HingeJoint2D>(Player);
+            HingeJoint2D joint = Player.GetComponent<HingeJoint2D>();
             Assert.Same(magnet, carry.theObject);
             Assert.True(joint.enabled);
-            Assert.Same(Of<Rigidbody2D>(magnet), joint.connectedBody);
+            Assert.Same(magnet.GetComponent<Rigidbody2D>(), joint.connectedBody);
             Assert.True(Find("Holding Hands").activeSelf);
             Assert.False(Find("Normal Hands").activeSelf);
             Assert.Equal("Character", Find("Frame").GetComponent<SpriteRenderer>().sortingLayerName);
@@ -145,7 +143,7 @@ namespace Tests
             GameObject magnet = Magnet;
             PickUpMagnet();
             Aim(1f, 0f);
-            Throw thrower = Of<Throw>(Player);
+            Throw thrower = Player.GetComponent<Throw>();
             Assert.True(thrower.currentlyAiming);
             Assert.Equal(new Vector2(1f, 0f), thrower.dir_Actual);
             // p0 + v t + g t^2 / 2, a point every 0.05 s, with the magnet's own gravity (scale 2); from 0.3 s the
@@ -161,11 +159,11 @@ namespace Tests
 
             Release("Throw");
             Step();
-            Assert.Equal(20f, Of<Rigidbody2D>(magnet).velocity.x, 3);
-            Carry carry = Of<Carry>(Player);
+            Assert.Equal(20f, magnet.GetComponent<Rigidbody2D>().velocity.x, 3);
+            Carry carry = Player.GetComponent<Carry>();
             Assert.Null(carry.theObject);
             Assert.False(carry.carryingAnObject);
-            Assert.False(Of<HingeJoint2D>(Player).enabled);
+            Assert.False(Player.GetComponent<HingeJoint2D>().enabled);
             Assert.True(Find("Normal Hands").activeSelf);
 
             // Taken again, a release short of the hold time throws at quickThrowForce, the stick's y at least 0.4.
@@ -178,8 +176,8 @@ namespace Tests
             Frames(2);
             Release("Throw");
             Step();
-            Assert.Equal(10f, Of<Rigidbody2D>(magnet).velocity.x, 3);
-            Assert.Equal(4f - 2f * 9.81f * 0.02f, Of<Rigidbody2D>(magnet).velocity.y, 3);
+            Assert.Equal(10f, magnet.GetComponent<Rigidbody2D>().velocity.x, 3);
+            Assert.Equal(4f - 2f * 9.81f * 0.02f, magnet.GetComponent<Rigidbody2D>().velocity.y, 3);
             NoErrors();
         }
 
@@ -189,16 +187,16 @@ namespace Tests
             Start("W1 Level 1");
             GameObject magnet = Magnet;
             HoldConnectedMagnet();
-            Carry carry = Of<Carry>(Player);
+            Carry carry = Player.GetComponent<Carry>();
             Assert.True(carry.holdingAConnectedMagnet);
             Press("Jump");
             Step();
             Assert.False(carry.carryingAnObject);
-            Assert.False(Of<HingeJoint2D>(Player).enabled);
-            Assert.True(Of<MagnetConnection>(magnet).connected);
-            Assert.Equal(Vector2.zero, Of<Rigidbody2D>(magnet).velocity);
+            Assert.False(Player.GetComponent<HingeJoint2D>().enabled);
+            Assert.True(magnet.GetComponent<MagnetConnection>().connected);
+            Assert.Equal(Vector2.zero, magnet.GetComponent<Rigidbody2D>().velocity);
             // No jump either: the press went to the drop.
-            Assert.True(Of<Rigidbody2D>(Player).velocity.y <= 0f);
+            Assert.True(Player.GetComponent<Rigidbody2D>().velocity.y <= 0f);
             NoErrors();
         }
 
@@ -211,8 +209,8 @@ namespace Tests
             linePower line = Find<linePower>();
             Assert.True(line.powerIsOn);
             Tap("Action");
-            MagnetAttraction attraction = Of<MagnetAttraction>(magnet);
-            MagnetConnection connection = Of<MagnetConnection>(magnet);
+            MagnetAttraction attraction = magnet.GetComponent<MagnetAttraction>();
+            MagnetConnection connection = magnet.GetComponent<MagnetConnection>();
             Assert.False(attraction.magnetIsRed);
             Assert.Equal("Red Buffer Zone", attraction.attractTo);
             Assert.Equal("Metallic Red", connection.attatchTo);
@@ -223,7 +221,7 @@ namespace Tests
             Assert.Equal((Color)Field(hud, "blueColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
             // Off the panel, which has said so: the power line is off.
             Assert.False(connection.connected);
-            Assert.False(Of<Rigidbody2D>(magnet).isKinematic);
+            Assert.False(magnet.GetComponent<Rigidbody2D>().isKinematic);
             Assert.Null(magnet.transform.parent);
             Assert.Equal(6, magnet.layer);
             Assert.False(line.powerIsOn);
@@ -239,7 +237,7 @@ namespace Tests
             Frames(2);
             CrushFromAbove(28f, 1.6f);
             Frames(2);
-            Hurt hurt = Of<Hurt>(robot);
+            Hurt hurt = robot.GetComponent<Hurt>();
             Assert.True(hurt.dead);
             Assert.False(hurt.myInput.enabled);
             Assert.False(((GameObject)Field(hurt, "spriteLayer")).activeSelf);
@@ -265,17 +263,17 @@ namespace Tests
             // Held at the hand, inside the blue field that hangs from y 5 to y 2.
             Put(Player, 7.2f, 3.2f);
             Frames(5);
-            Carry carry = Of<Carry>(Player);
-            Assert.True(Of<MagnetAttraction>(magnet).beingAttracted);
+            Carry carry = Player.GetComponent<Carry>();
+            Assert.True(magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.True(carry.holdingAnAttractedMagnet);
-            Assert.Equal(90f, Of<HingeJoint2D>(Player).limits.min);
-            Assert.Equal(2f, Field(Of<Move>(Player), "airAccelToUse"));
+            Assert.Equal(90f, Player.GetComponent<HingeJoint2D>().limits.min);
+            Assert.Equal(2f, Field(Player.GetComponent<Move>(), "airAccelToUse"));
 
             Put(Player, 3f, 0.8f);
             Frames(5);
-            Assert.False(Of<MagnetAttraction>(magnet).beingAttracted);
-            Assert.Equal(20f, Of<HingeJoint2D>(Player).limits.min);
-            Assert.Equal(50f, Field(Of<Move>(Player), "airAccelToUse"));
+            Assert.False(magnet.GetComponent<MagnetAttraction>().beingAttracted);
+            Assert.Equal(20f, Player.GetComponent<HingeJoint2D>().limits.min);
+            Assert.Equal(50f, Field(Player.GetComponent<Move>(), "airAccelToUse"));
             NoErrors();
         }
 
@@ -286,8 +284,8 @@ namespace Tests
             GameObject magnet = Magnet;
             Put(magnet, 8.5f, 3.5f);
             Frames(20);
-            MagnetConnection connection = Of<MagnetConnection>(magnet);
-            Rigidbody2D body = Of<Rigidbody2D>(magnet);
+            MagnetConnection connection = magnet.GetComponent<MagnetConnection>();
+            Rigidbody2D body = magnet.GetComponent<Rigidbody2D>();
             Assert.True(connection.connected);
             Assert.True(body.isKinematic);
             Assert.Same(Find("Blue Panel").transform.GetChild(0), magnet.transform.parent);
@@ -307,7 +305,7 @@ namespace Tests
         {
             Start("W1 Level 1", 30);
             GameObject sticky = Find("Sticky Magnet");
-            Assert.True(Of<Rigidbody2D>(sticky).isKinematic);
+            Assert.True(sticky.GetComponent<Rigidbody2D>().isKinematic);
             Assert.Same(Find("Red Panel").transform.GetChild(0), sticky.transform.parent);
             NoErrors();
         }
@@ -327,7 +325,7 @@ namespace Tests
             Frames(2);
             CrushFromAbove(28f, 0.8f);
             Frames(25);
-            MagnetDestroy destroy = Of<MagnetDestroy>(magnet);
+            MagnetDestroy destroy = magnet.GetComponent<MagnetDestroy>();
             Assert.False(destroy.dead);
             Frames(10);
             Assert.True(destroy.dead);
@@ -366,12 +364,12 @@ namespace Tests
             Put(Player, 50f, 6.8f);
             Frames(5);
             Press("Movement", 1f);
-            Ground ground = Of<Ground>(Player);
+            Ground ground = Player.GetComponent<Ground>();
             for (int i = 0; i < 60 && ground.GetOnGround(); i++) Frames(1);
             Frames(framesLate);
             Tap("Jump", 1);
             Frames(3);
-            Assert.Equal(jumps, Of<Rigidbody2D>(Player).velocity.y > 5f);
+            Assert.Equal(jumps, Player.GetComponent<Rigidbody2D>().velocity.y > 5f);
         }
 
         [Theory]
@@ -383,13 +381,13 @@ namespace Tests
             Start("W1 Level 1");
             PickUpMagnet();
             Aim(stick, 0f);
-            Throw thrower = Of<Throw>(Player);
+            Throw thrower = Player.GetComponent<Throw>();
             Assert.Equal(stick < 0.4f, thrower.tooWeak);
-            Assert.Equal(limit, Of<HingeJoint2D>(Player).limits.min);
+            Assert.Equal(limit, Player.GetComponent<HingeJoint2D>().limits.min);
             Release("Throw");
             Step();
-            Assert.Equal(!thrown, Of<Carry>(Player).carryingAnObject);
-            Assert.Equal(thrown, Of<Rigidbody2D>(Magnet).velocity.x > 1f);
+            Assert.Equal(!thrown, Player.GetComponent<Carry>().carryingAnObject);
+            Assert.Equal(thrown, Magnet.GetComponent<Rigidbody2D>().velocity.x > 1f);
         }
 
         [Theory]
@@ -402,8 +400,8 @@ namespace Tests
             // Red: attracted by the blue field at x 8, not by the red one at x 12.
             Put(magnet, x, y);
             Frames(3);
-            Assert.Equal(attracted, Of<MagnetAttraction>(magnet).beingAttracted);
-            Assert.Equal(attracted, Of<Rigidbody2D>(magnet).velocity.y > 0f);
+            Assert.Equal(attracted, magnet.GetComponent<MagnetAttraction>().beingAttracted);
+            Assert.Equal(attracted, magnet.GetComponent<Rigidbody2D>().velocity.y > 0f);
         }
 
         [Fact]
@@ -416,7 +414,7 @@ namespace Tests
             // takes every phase), still touching the blue panel.
             Press("Action");
             Step();
-            Assert.False(Of<MagnetConnection>(magnet).connected);
+            Assert.False(magnet.GetComponent<MagnetConnection>().connected);
         }
 
         [Theory]
@@ -438,9 +436,9 @@ namespace Tests
             Frames(1);
             Time.timeScale = 1f;
             Step();
-            Assert.False(Of<Carry>(Player).carryingAnObject);
+            Assert.False(Player.GetComponent<Carry>().carryingAnObject);
             // Dropped: no throw speed; aiming: thrown along the default aim (0.7, 0.7) at aimThrowForce.
-            Assert.Equal(aiming ? 14f : 0f, Of<Rigidbody2D>(magnet).velocity.x, 3);
+            Assert.Equal(aiming ? 14f : 0f, magnet.GetComponent<Rigidbody2D>().velocity.x, 3);
         }
     }
 }

@@ -22,8 +22,6 @@ namespace Tests
 
         static string Label(string name) { return Find<Text>(name).text; }
 
-        static InputAction Act(string name) { return Example.Inputs.Find(name); }
-
         // Opens the pause menu and its options panel.
         static void OpenOptions()
         {
@@ -239,7 +237,7 @@ namespace Tests
             Assert.Equal("J", Find<rebindRevertButton>().path);
             Tap("UnPause");
             Restart("W1 Level 1");
-            Assert.Equal("<Keyboard>/j", Act("Jump").bindings[1].effectivePath);
+            Assert.Equal("<Keyboard>/j", Example.Inputs.Find("Jump").bindings[1].effectivePath);
             NoErrors();
         }
 
@@ -355,7 +353,7 @@ namespace Tests
         public void OptionsAndRebindsLastAcrossARestartOnlyWhenSaved(string close, bool kept)
         {
             Start("W1 Level 1");
-            Act("Action").ApplyBindingOverride(1, "<Keyboard>/k");
+            Example.Inputs.Find("Action").ApplyBindingOverride(1, "<Keyboard>/k");
             OpenOptions();
             Assert.True(Click("Hold Longer"));
             Tap("RightBumper");
@@ -367,7 +365,7 @@ namespace Tests
             Assert.Equal(!kept, oms.ax_ShowTrails);
             Assert.Equal(kept ? 0.5f : 0.4f, oms.ax_defaultHold);
             Assert.Equal(kept ? 0.5f : 0.4f, InputSystem.settings.defaultHoldTime);
-            Assert.Equal(kept ? "<Keyboard>/k" : "<Keyboard>/leftShift", Act("Action").bindings[1].effectivePath);
+            Assert.Equal(kept ? "<Keyboard>/k" : "<Keyboard>/leftShift", Example.Inputs.Find("Action").bindings[1].effectivePath);
             // The HUD's prompt is drawn with the saved key from the start.
             Assert.Equal(kept ? "K" : "", Label("Magnet Key"));
             NoErrors();
@@ -416,8 +414,8 @@ namespace Tests
         public void KeyboardPromptsUseTheEmptyKeyForOneLetter(string path, string icon, string text)
         {
             Start("W1 Level 1", 40);
-            Act("Reset").ApplyBindingOverride(1, path);
-            Act("Jump").ApplyBindingOverride(1, path);
+            Example.Inputs.Find("Reset").ApplyBindingOverride(1, path);
+            Example.Inputs.Find("Jump").ApplyBindingOverride(1, path);
             Device.SwitchScheme("KBM");
             Assert.Equal(icon, Art("Reset Keyboard"));
             Assert.Equal(text, Label("Reset Key"));
