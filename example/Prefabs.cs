@@ -84,7 +84,7 @@ namespace Example
                 "frontHandHolding", Make.Obj("Front Hand Holding", holdingHands, 0.8f, -0.2f).transform,
                 "backHandHolding", Make.Obj("Back Hand Holding", holdingHands, 0.8f, 0.4f).transform,
                 "normalHands", normalHands, "holdingHands", holdingHands, "theCharacter", root.transform,
-                "hand1holdingOffset", new Vector3(-0.4f, -0.2f, 0f), "hand2holdingOffset", new Vector3(-0.4f, 0.2f, 0f));
+                "hand1holdingOffset", new Vector3(-0.4f, -0.2f, 0f), "hand2holdingOffset", new Vector3(0.4f, -0.2f, 0f));
 
             GameObject eye = Make.Obj("Eye", root, 0.2f, 0.4f);
 

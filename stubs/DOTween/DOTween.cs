@@ -1,4 +1,4 @@
-// Stand-in for the tweening library's core (DG.Tweening): tweens and sequences run by the frame loop, see shared/DESIGN.md.
+// Stand-in for the tweening library's core (DG.Tweening): tweens and sequences run by the frame loop.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

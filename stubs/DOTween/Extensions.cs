@@ -1,4 +1,5 @@
-// Stand-in for the tweening library's settings and shortcut extensions (DG.Tweening): see shared/DESIGN.md.
+// Stand-in for the tweening library's settings and shortcut extensions (DG.Tweening): each shortcut
+// makes a tween of the target's value.
 using UnityEngine;
 using UnityEngine.UI;
 

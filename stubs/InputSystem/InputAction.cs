@@ -1,4 +1,5 @@
-// Stand-in for the input package's actions (InputActionAsset, InputActionMap, InputAction, InputBinding): see shared/DESIGN.md.
+// Stand-in for the input package's actions (InputActionAsset, InputActionMap, InputAction, InputBinding): actions raise
+// started, performed and canceled as the device presses, changes and releases them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

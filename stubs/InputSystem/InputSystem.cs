@@ -1,4 +1,5 @@
-// Stand-in for the input package's settings and update (UnityEngine.InputSystem.InputSystem) and the device: see shared/DESIGN.md.
+// Stand-in for the input package's settings and update (UnityEngine.InputSystem.InputSystem) and the device: the device
+// presses, changes and releases actions as a keyboard, mouse or gamepad would.
 using System.Collections.Generic;
 
 namespace UnityEngine.InputSystem

@@ -1,4 +1,5 @@
-// Stand-in for the input package's player component (UnityEngine.InputSystem.PlayerInput): see shared/DESIGN.md.
+// Stand-in for the input package's player component (UnityEngine.InputSystem.PlayerInput): sends its current
+// map's actions to its action events while enabled.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;

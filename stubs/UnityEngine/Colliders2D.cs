@@ -1,4 +1,5 @@
-// Stand-in for the engine's 2D colliders, contacts and materials (UnityEngine.Collider2D and kinds): axis-aligned boxes, see shared/DESIGN.md.
+// Stand-in for the engine's 2D colliders, contacts and materials (UnityEngine.Collider2D and kinds): axis-aligned boxes;
+// other kinds have no shape.
 namespace UnityEngine
 {
     public class Collider2D : Behaviour

@@ -1,4 +1,5 @@
-// Stand-in for the engine's 2D physics queries and step (UnityEngine.Physics2D): plain physics, see shared/DESIGN.md.
+// Stand-in for the engine's 2D physics queries and step (UnityEngine.Physics2D): box casts, and a fixed
+// step that moves the bodies, holds the joints, pushes dynamic bodies out of solids and sends the contact messages.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -114,6 +115,15 @@ namespace UnityEngine
             foreach (Rigidbody2D rb in Live<Rigidbody2D>())
                 rb.Integrate(dt);
 
+            // Joints hold their bodies together before the contacts, which may then hold one away;
+            // joined bodies do not collide.
+            List<(Rigidbody2D, Rigidbody2D)> joined = new List<(Rigidbody2D, Rigidbody2D)>();
+            foreach (HingeJoint2D j in Live<HingeJoint2D>())
+            {
+                j.Hold();
+                joined.Add((j.GetComponent<Rigidbody2D>(), j.connectedBody));
+            }
+
             // A dynamic body's solid colliders leave solid colliders without a body or with a kinematic one
             // along the shortest axis, and lose their speed into them.
             for (int i = 0; i < cols.Count; i++)
@@ -150,14 +160,6 @@ namespace UnityEngine
                     if (!moved)
                         break;
                 }
-            }
-
-            // Joints hold their bodies together; joined bodies do not collide.
-            List<(Rigidbody2D, Rigidbody2D)> joined = new List<(Rigidbody2D, Rigidbody2D)>();
-            foreach (HingeJoint2D j in Live<HingeJoint2D>())
-            {
-                j.Hold();
-                joined.Add((j.GetComponent<Rigidbody2D>(), j.connectedBody));
             }
 
             // Contacts: overlapping or touching pairs with a body on at least one side.

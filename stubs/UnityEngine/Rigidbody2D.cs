@@ -1,4 +1,4 @@
-// Stand-in for the engine's 2D rigid body (UnityEngine.Rigidbody2D): plain physics, see shared/DESIGN.md.
+// Stand-in for the engine's 2D rigid body (UnityEngine.Rigidbody2D): plain physics: gravity, forces and drag move it each fixed step.
 namespace UnityEngine
 {
     public enum ForceMode2D
