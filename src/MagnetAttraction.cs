@@ -300,7 +300,7 @@ public class MagnetAttraction : MonoBehaviour
             
             //if the attraction is one that is allowed, we store it's value in a Zone string variable 
             currentZone = collision.gameObject.tag;
-            beingAttracted = true;
+            beingAttracted = currentZone == attractTo;
 
             //We get a GameObject which acts as a target that the magnet can head towards, the collider's parent.
             target = collision.gameObject.transform.parent.gameObject;
