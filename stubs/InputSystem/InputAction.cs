@@ -30,23 +30,6 @@ namespace UnityEngine.InputSystem
             return maps.Find(m => m.name == name);
         }
 
-        // "Action" or "Map/Action".
-        public InputAction FindAction(string actionName)
-        {
-            int slash = actionName.IndexOf('/');
-            foreach (InputActionMap map in maps)
-            {
-                if (slash < 0 || map.name == actionName.Substring(0, slash))
-                {
-                    InputAction action = map.FindAction(actionName.Substring(slash + 1));
-                    if (action != null)
-                    {
-                        return action;
-                    }
-                }
-            }
-            return null;
-        }
     }
 
     public class InputActionMap
@@ -60,7 +43,7 @@ namespace UnityEngine.InputSystem
         // interactions: "hold" or "hold(duration=0.5)".
         public InputAction AddAction(string name, string binding = null, string interactions = null)
         {
-            var action = new InputAction { name = name, actionMap = this, interactions = interactions };
+            var action = new InputAction { name = name, actionMap = this };
             if (interactions != null && interactions.StartsWith("hold"))
             {
                 var hold = new HoldInteraction();
@@ -92,7 +75,6 @@ namespace UnityEngine.InputSystem
         public string name { get; internal set; }
         public Guid id { get; } = Guid.NewGuid();
         public InputActionMap actionMap { get; internal set; }
-        public string interactions { get; internal set; }
         public IReadOnlyList<InputBinding> bindings => list;
         public InputActionPhase phase { get; private set; } = InputActionPhase.Waiting;
 
@@ -140,15 +122,6 @@ namespace UnityEngine.InputSystem
                 InputSystem.holds.Add(this);
             }
             else
-            {
-                Raise(InputActionPhase.Performed);
-            }
-        }
-
-        internal void Change(object newValue)
-        {
-            value = newValue;
-            if (interaction == null)
             {
                 Raise(InputActionPhase.Performed);
             }

@@ -45,8 +45,6 @@ namespace UnityEngine.InputSystem
     {
         public static void Press(InputAction action, float value = 1f) => action.Press(value);
         public static void Press(InputAction action, Vector2 value) => action.Press(value);
-        public static void Change(InputAction action, float value) => action.Change(value);
-        public static void Change(InputAction action, Vector2 value) => action.Change(value);
         public static void Release(InputAction action) => action.Release();
 
         // Every player in the scene now uses this control scheme and hears about it.

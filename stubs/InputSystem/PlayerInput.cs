@@ -82,10 +82,8 @@ namespace UnityEngine.InputSystem
         public class ActionEvent : UnityEvent<InputAction.CallbackContext>
         {
             [SerializeField] string m_ActionId;
-            [SerializeField] string m_ActionName;
 
             public string actionId => m_ActionId;
-            public string actionName => m_ActionName;
 
             public ActionEvent()
             {
@@ -94,7 +92,6 @@ namespace UnityEngine.InputSystem
             public ActionEvent(InputAction action)
             {
                 m_ActionId = action.id.ToString();
-                m_ActionName = action.actionMap.name + "/" + action.name;
             }
         }
 

@@ -7,7 +7,6 @@ using System.Runtime.ExceptionServices;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     public abstract class UnityEventBase
@@ -98,7 +97,6 @@ namespace UnityEngine.Events
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
         public void Invoke(T0 arg0) { InvokeAll(new object[] { arg0 }); }
     }
 }

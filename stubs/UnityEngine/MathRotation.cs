@@ -185,7 +185,6 @@ namespace UnityEngine
 
         public Vector3 MultiplyVector(Vector3 v) { return c0 * v.x + c1 * v.y + c2 * v.z; }
         public Vector3 MultiplyPoint3x4(Vector3 p) { return MultiplyVector(p) + t; }
-        public Vector3 MultiplyPoint(Vector3 p) { return MultiplyPoint3x4(p); }
 
         public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
         {

@@ -18,7 +18,6 @@ namespace UnityEngine
         public int GetInstanceID() { return id; }
 
         public static T Instantiate<T>(T original) where T : Object { return Engine.Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return Engine.Clone(original, parent, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Engine.Clone(original, null, position, rotation); }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
@@ -88,7 +87,6 @@ namespace UnityEngine
             if (wasActive != activeInHierarchy) Engine.ActivationChanged(this, value);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -136,20 +134,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(found, includeInactive);
-            return found.ToArray();
-        }
-
-        void CollectInChildren<T>(List<T> found, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy) return;
-            found.AddRange(GetComponents<T>());
-            foreach (Transform child in transform.children) child.gameObject.CollectInChildren(found, includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parentT)
@@ -182,12 +166,8 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return go.tag == t; }
     }
 
     public class Behaviour : Component
@@ -242,8 +222,6 @@ namespace UnityEngine
             if (routine != null) routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 }

@@ -88,7 +88,7 @@ namespace UnityEngine
             {
                 foreach (GameObject go in GameObject.scene)
                 {
-                    if (go != null && go.activeInHierarchy && go.CompareTag("MainCamera"))
+                    if (go != null && go.activeInHierarchy && go.tag == "MainCamera")
                     {
                         Camera cam = go.GetComponent<Camera>();
                         if (cam != null && cam.enabled)

@@ -12,7 +12,6 @@ namespace UnityEngine
         internal List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
@@ -44,8 +43,6 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls); } }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
 
@@ -53,7 +50,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
         // Keeping the world position also keeps the world rotation and scale.
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -83,6 +79,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
     }
 }

@@ -76,8 +76,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject currentSelectedGameObject { get { return selected; } }
-
         public void SetSelectedGameObject(GameObject selected) { this.selected = selected; }
     }
 }
