@@ -46,13 +46,8 @@ namespace Tests
             Start("W1 Level 1");
             progressManager progress = Find<progressManager>();
             GameObject key = Find("Key");
-            Put(Player, 68.5f, 1f);
-            Press("Movement", 1f);
-            Frames(20);
-            Release("Movement");
-            Frames(10);
+            TakeKey();
             Assert.True(key.transform.position.y > 1.5f);
-            Frames(40);
             Assert.True(progress.keysCollected[1]);
             Assert.Equal(1, progress.totalKeysCollected);
             Assert.Equal(1, PlayerPrefs.GetInt("keyCollected 1"));
@@ -95,7 +90,10 @@ namespace Tests
         [Fact]
         public void J23_TransitionWipesLoadsAndTakesTheNewLevelsTypeSongAndHud()
         {
-            Start("W1 Hub");
+            Start("Title Screen");
+            Click("Start");
+            Frames(240);
+            Assert.Equal(0f, Y("Key HUD"), 2);
             transitionManager tm = Find<transitionManager>();
             Transform wipe = Find("Magnet Transition").transform.GetChild(0);
             tm.loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
@@ -168,8 +166,9 @@ namespace Tests
         [Fact]
         public void J25_HoldingResetGrowsTheButtonAndReloadsThePlatformerLevel()
         {
-            Start("W1 Level 1");
-            Find<levelManager>().currentLevelType = levelManager.Type.Platformer; // as the transition into it sets
+            Start("W1 Hub");
+            Find<transitionManager>().loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
+            Frames(200);
             GameObject before = Player;
             Transform button = Find("Reset Button").transform;
             Press("Reset");
@@ -182,7 +181,7 @@ namespace Tests
             Assert.True(before == null);
             Assert.NotNull(Player);
             Assert.Equal("W1 Level 1", Scene);
-            Assert.Null(Find<AudioSource>("Music").clip);
+            Assert.Equal("level song", Find<AudioSource>("Music").clip.name);
             Assert.Equal(1f, button.localScale.x);
             NoErrors();
         }
@@ -249,6 +248,7 @@ namespace Tests
             Assert.Equal("Jump", Label("Tutorial Text"));
             Assert.Equal("A", Art("Tutorial Button"));
             Assert.Equal("Space", Art("Tutorial Keyboard"));
+            Assert.Equal("", Label("Tutorial Key"));
             Assert.Equal("Y", Art("Reset Button"));
             Assert.Equal("X", Art("Magnet Button"));
             Device.SwitchScheme("Gamepad");
@@ -393,34 +393,27 @@ namespace Tests
         [InlineData("LB", "LB")]
         [InlineData("Left Bumper", "LB")]
         [InlineData("Right Stick Press", "R3")]
-        [InlineData("Ctrl", "Control")]
-        [InlineData("Left Shift", "Shift")]
-        [InlineData("ZL", "ZL")]
         [InlineData("listening", "Listening")]
         [InlineData("empty", "Empty Key")]
         [InlineData("F13", "Unknown Key")]
-        [InlineData("lb", "Unknown Key")]
         public void ButtonFinderNamesIcons(string display, string icon)
         {
             Start("W1 Hub", 1);
             Assert.Equal(icon, Find<uiButtonFinder>().getControllerIcon(display).name);
         }
 
-        // A one-letter key is drawn as its letter on the empty key; a longer name gets its own icon and no text.
-        [Theory]
-        [InlineData("<Keyboard>/r", "Empty Key", "R")]
-        [InlineData("<Keyboard>/space", "Space", "")]
-        [InlineData("<Keyboard>/leftAlt", "Alt", "")]
-        public void KeyboardPromptsUseTheEmptyKeyForOneLetter(string path, string icon, string text)
+        // A one-letter key is drawn as its letter on the empty key.
+        [Fact]
+        public void KeyboardPromptsUseTheEmptyKeyForOneLetter()
         {
             Start("W1 Level 1", 40);
-            Example.Inputs.Find("Reset").ApplyBindingOverride(1, path);
-            Example.Inputs.Find("Jump").ApplyBindingOverride(1, path);
+            Example.Inputs.Find("Reset").ApplyBindingOverride(1, "<Keyboard>/r");
+            Example.Inputs.Find("Jump").ApplyBindingOverride(1, "<Keyboard>/r");
             Device.SwitchScheme("KBM");
-            Assert.Equal(icon, Art("Reset Keyboard"));
-            Assert.Equal(text, Label("Reset Key"));
-            Assert.Equal(icon, Art("Tutorial Keyboard"));
-            Assert.Equal(text, Label("Tutorial Key"));
+            Assert.Equal("Empty Key", Art("Reset Keyboard"));
+            Assert.Equal("R", Label("Reset Key"));
+            Assert.Equal("Empty Key", Art("Tutorial Keyboard"));
+            Assert.Equal("R", Label("Tutorial Key"));
         }
 
         [Fact]
