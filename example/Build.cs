@@ -16,7 +16,7 @@ namespace Example
         // A UI object, with a RectTransform.
         public static GameObject UI(string name, GameObject parent, float x = 0f, float y = 0f)
         {
-            return Place(new GameObject(name, typeof(RectTransform)), parent, x, y, null, 5);
+            return Place(new GameObject(name, typeof(RectTransform)), parent, x, y, null, Layers.UI);
         }
 
         static GameObject Place(GameObject go, GameObject parent, float x, float y, string tag, int layer)
@@ -79,8 +79,6 @@ namespace Example
     // The layers the scripts name by number, and the ones the scenes add.
     public static class Layers
     {
-        public const int Default = 0;
-        public const int ConnectedPoles = 1;
         public const int IgnoreRaycast = 2;
         public const int UI = 5;
         public const int Magnet = 6;
@@ -92,7 +90,6 @@ namespace Example
         public const int MovingPlatform = 12;
         public const int RedPoles = 13;
         public const int BluePoles = 14;
-        public const int ConnectedMagnet = 15;
     }
 
     // The game's input actions: a gameplay map and a menu map, a gamepad binding first and a keyboard one second.

@@ -29,12 +29,12 @@ namespace Example
             Engine.MakePrefab(Magnet);
         }
 
-        static ParticleSystem Particles(string name, GameObject parent)
+        public static ParticleSystem Particles(string name, GameObject parent)
         {
             return Make.Obj(name, parent).AddComponent<ParticleSystem>();
         }
 
-        static AudioSource Sound(GameObject go, string clip)
+        public static AudioSource Sound(GameObject go, string clip)
         {
             return Make.Add<AudioSource>(go, "clip", new AudioClip(clip), "playOnAwake", false);
         }
@@ -204,7 +204,7 @@ namespace Example
             Make.Add<MagnetConnection>(root, "myPlatform", platform, "myPickUp", pickUp, "myPoles", poles,
                 "checkRadius", 0.6f, "panelSurfaces", Make.Mask(Layers.Ground), "disconnectCooldown", 0f);
             Make.Add<MagnetState>(root, "magnetType", MagnetState.Type.Switcher, "currentState", MagnetState.States.Red,
-                "poles", poles, "redPolesLayer", Layers.RedPoles, "bluePolesLayer", Layers.BluePoles);
+                "poles", poles);
             Make.Add<MagnetDestroy>(root, "downCheck", 0.5f, "upCheck", 0.5f, "squishLayer", squish, "timeUntilReload", 1f,
                 "deathTimerMax", 0.5f, "deathParticles", death, "spriteLayer", juice, "pickUpLayer", pickUp);
             root.AddComponent<MagnetEditor>();

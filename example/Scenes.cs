@@ -236,11 +236,11 @@ namespace Example
             GameObject key = Make.Obj("Key", null, 70f, 1f);
             Make.Box(key, 1f, 1f, true);
             Make.Sprite(key, "key");
-            ParticleSystem sparkle = Particles("Sparkle Particles", key);
+            ParticleSystem sparkle = Prefabs.Particles("Sparkle Particles", key);
             sparkle.Play();
             Make.Add<keyScript>(key, "returnToHub", true, "riseHeight", 1f, "riseDuration", 0.5f, "easeType", Ease.InOutQuart,
                 "punchVector", new Vector3(0.3f, 0.3f, 0f), "punchDuration", 0.5f, "punchVibration", 10,
-                "collectParticles", Particles("Collect Particles", key), "sparkleParticles", sparkle);
+                "collectParticles", Prefabs.Particles("Collect Particles", key), "sparkleParticles", sparkle);
         }
 
         // Every scene's level info, floor between left and right with walls at both ends, camera and character spawn.
@@ -270,16 +270,6 @@ namespace Example
         static UnityEvent Ev(object script, string field)
         {
             return (UnityEvent)Engine.Get(script, field);
-        }
-
-        static ParticleSystem Particles(string name, GameObject parent)
-        {
-            return Make.Obj(name, parent).AddComponent<ParticleSystem>();
-        }
-
-        static AudioSource Sound(GameObject go, string clip)
-        {
-            return Make.Add<AudioSource>(go, "clip", new AudioClip(clip), "playOnAwake", false);
         }
 
         static Light2D Glow(GameObject parent, bool on)
@@ -336,7 +326,8 @@ namespace Example
                 "speedToMove", speed, "howLongToWait", 1f, "easeType", Ease.InOutQuart, "canStopMover", Make.Mask(Layers.Ground),
                 "staticMaterial", new PhysicsMaterial2D { name = "static", friction = 0.4f },
                 "movingMaterial", new PhysicsMaterial2D { name = "moving", friction = 0f }, "showChain", true, "theChain", chain,
-                "sfx_Start", Sound(root, "mover start"), "sfx_Stop", Sound(root, "mover stop"), "sfx_Moving", Sound(root, "mover moving"));
+                "sfx_Start", Prefabs.Sound(root, "mover start"), "sfx_Stop", Prefabs.Sound(root, "mover stop"),
+                "sfx_Moving", Prefabs.Sound(root, "mover moving"));
         }
 
         // A panel as its prefab holds it: the root (PanelFunctions, PanelSettings, sorting group) turned by angle; the
@@ -379,9 +370,9 @@ namespace Example
             Light2D light = Make.Add<Light2D>(lightObj, "m_ShapeLightFalloffOffset", new Vector2(0f, -height));
             light.color = tint;
             light.intensity = on ? 1f : 0f;
-            ParticleSystem chevrons = Particles("Chevrons", root);
-            ParticleSystem symbols = Particles("Symbols", root);
-            ParticleSystem trail = Particles("Trail", root);
+            ParticleSystem chevrons = Prefabs.Particles("Chevrons", root);
+            ParticleSystem symbols = Prefabs.Particles("Symbols", root);
+            ParticleSystem trail = Prefabs.Particles("Trail", root);
             Material plus = new Material("plus"), minus = new Material("minus");
             Make.Add<ParticleSystemRenderer>(symbols.gameObject, "material", red ? minus : plus);
             PanelColour panelColour = Make.Add<PanelColour>(surface, "iAmRed", red, "electroPanel", true,
@@ -393,7 +384,7 @@ namespace Example
             Make.Sprite(off, "panel off");
             off.transform.localScale = new Vector3(on ? 0f : width, 1f, 1f);
             GameObject sounds = Make.Obj("Sounds", root);
-            AudioSource hum = Sound(sounds, "panel hum");
+            AudioSource hum = Prefabs.Sound(sounds, "panel hum");
             hum.playOnAwake = on;
 
             PanelFunctions panel = Make.Add<PanelFunctions>(root, "panelWidth", width, "panelHeight", height, "panelObject", surface,
@@ -401,7 +392,7 @@ namespace Example
                 "offSize", on ? 0f : width, "myAreaEffectorObject", fields[0], "myFieldManager", fieldManager,
                 "redPoles", Make.Mask(Layers.RedPoles), "bluePoles", Make.Mask(Layers.BluePoles), "plusMaterial", plus,
                 "minusMaterial", minus, "myChevronParticles", chevrons, "myDustParticles", symbols, "fadeColour", on ? 1f : 0f,
-                "panelIsOn", on, "panelIsRed", red, "sfx_onSound", Sound(sounds, "panel on"), "sfx_offSound", Sound(sounds, "panel off"),
+                "panelIsOn", on, "panelIsRed", red, "sfx_onSound", Prefabs.Sound(sounds, "panel on"), "sfx_offSound", Prefabs.Sound(sounds, "panel off"),
                 "sfx_humSound", hum);
             root.AddComponent<SortingGroup>();
             Make.Add<PanelSettings>(root, "bottomPoint", Make.Obj("Bottom Point", root, 0f, -height).transform,

@@ -21,8 +21,8 @@ public class MagnetState : MonoBehaviour
     [Header("Poles")]
     // The panels' fields push only the poles whose layer is in their mask.
     [SerializeField] private GameObject poles;
-    [SerializeField] private int redPolesLayer = 12;
-    [SerializeField] private int bluePolesLayer = 13;
+    [SerializeField] private int redPolesLayer = 13;
+    [SerializeField] private int bluePolesLayer = 14;
 
     MagnetAttraction attractScript;
     MagnetConnection connectScript;
