@@ -91,19 +91,21 @@ namespace Example
             return float.Parse(word, CultureInfo.InvariantCulture);
         }
 
-        // Each matching object's position, active flag and its components' public fields; without a name, the root objects.
+        // Each matching object's position, rotation, scale, layer, active flag and its components' public fields and enabled
+        // flags; without a name, the root objects.
         static void State(string name)
         {
             Console.WriteLine("Scene: " + SceneManager.GetActiveScene().name + ", time " + Time.time.ToString("F2", CultureInfo.InvariantCulture));
             foreach (GameObject go in GameObject.scene.ToArray())
             {
                 if (name == "" ? go.transform.parent != null : go.name != name && go.name != name + "(Clone)") continue;
-                Console.WriteLine(go.name + " at " + go.transform.position + (go.activeInHierarchy ? " active" : " inactive"));
+                Console.WriteLine(go.name + " at " + go.transform.position + " rotation " + go.transform.eulerAngles.z.ToString("F1", CultureInfo.InvariantCulture)
+                    + " scale " + go.transform.lossyScale + " layer " + go.layer + (go.activeInHierarchy ? " active" : " inactive"));
                 if (name == "") continue;
                 foreach (Component c in go.GetComponents<Component>())
                 {
                     if (c is Transform) continue;
-                    Console.Write("  " + c.GetType().Name + ":");
+                    Console.Write("  " + c.GetType().Name + ":" + (c is Behaviour b ? " enabled=" + b.enabled : ""));
                     foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                     {
                         Console.Write(" " + f.Name + "=" + Show(f.GetValue(c)));
