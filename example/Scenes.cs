@@ -1,5 +1,6 @@
 // The engine's part: the scenes, built by name when SceneManager.sceneLoaded is raised, as the game's scene data would hold
-// them. The floor's top is at y 0 and the character spawns at x 0; everything else stands to its right.
+// them. The floor's top is at y 0 and the character spawns at x 0; everything else but the hub's button at x -3 stands
+// to its right.
 using System.Collections.Generic;
 using Cinemachine;
 using DG.Tweening;
@@ -80,6 +81,10 @@ namespace Example
             PanelFunctions panel = Panel("Next Hub Panel", next, 0f, 5.5f, 0f, false, false, 3, 3);
             Make.Add<nextHubDoor>(next, "numberSprites", digits, "firstNumber", first, "secondNumber", second,
                 "keysRequired", 1, "myPanel", panel);
+
+            // The door's button, rising again, switches the next-hub panel's colour; the button at x -3 closes the door.
+            Make.On(Ev(button, "onButtonReset"), panel, "togglePanelColour");
+            Make.On(Ev(FloorButton(-3f), "onButtonPressed"), door, "closeDoor");
         }
 
         static void Level()
@@ -120,8 +125,10 @@ namespace Example
                 Make.On(blue.onMagnetDisconnect, target, "powerOff");
             }
 
-            // x 12: a red panel set in the floor with its field up to y 3, and the sticky magnet dropping onto it.
-            Panel("Red Panel", null, 12f, -0.5f, 180f, true, true, 3, 3);
+            // x 12: a red panel set in the floor with its field up to y 3, and the sticky magnet dropping onto it. A blue
+            // magnet touching it is taken from the hands and made a step; while one is stuck there the doors pair is open.
+            PanelFunctions redPanel = Panel("Red Panel", null, 12f, -0.5f, 180f, true, true, 3, 3);
+            redPanel.myConnectionData.stealMagnet = redPanel.myConnectionData.makePlatform = true;
             GameObject sticky = Make.Obj("Sticky Magnet", null, 13f, 2f);
             Make.Add<Rigidbody2D>(sticky, "gravityScale", 2f);
             Make.Box(sticky, 0.8f, 0.8f);
@@ -129,15 +136,19 @@ namespace Example
             Make.Add<MagnetConnection2>(sticky, "attatchTo", "Metallic Red");
 
             // x 16-25: the floor button pauses and resumes the platform, which goes back and forth over x 19.5-25.5 at
-            // a step's height.
+            // a step's height and stops where a magnet gets in its way; rising again, the button turns the red panel off
+            // or on and toggles the bolt doors' first light.
             movingBox platform = Mover("Moving Platform", 19.5f, 0.75f, 25.5f, 0.75f, 3f, 0.5f, 2.5f, true);
             Make.On(Ev(platform, "onSceneStart"), platform, "startSequence");
-            Make.On(Ev(FloorButton(16f), "onButtonPressed"), platform, "togglePause", false);
+            buttonScript floorButton = FloorButton(16f);
+            Make.On(Ev(floorButton, "onButtonPressed"), platform, "togglePause", false);
 
-            // x 30-33: the rocker opens the doors pair and lights two of the bolt doors' lights; again: the reverse.
+            // x 30-33: the rocker opens the doors pair and lights two of the bolt doors' lights; again: the reverse. The
+            // doors close at half their opening speed.
             GameObject doorsObj = Make.Obj("Doors", null, 33f, 0f);
             movingBox top = Mover("Doors Top", 33f, 3.75f, 33f, 6.75f, 1f, 2.5f, 3f, false);
             movingBox bottom = Mover("Doors Bottom", 33f, 1.25f, 33f, -1.75f, 1f, 2.5f, 3f, false);
+            top.speedToMoveBack = bottom.speedToMoveBack = 1.5f;
             Doors doors = Make.Add<Doors>(doorsObj, "topDoor", top, "bottomDoor", bottom, "speedToMove", 3f, "easeType", Ease.InOutQuart);
             GameObject rocker = Make.Obj("Rocker Button", null, 30f, 0.25f);
             SpriteRenderer rockerSprite = Make.Sprite(rocker, "rocker off");
@@ -149,6 +160,7 @@ namespace Example
                 "myCollider", rockerCollider, "myLight", Glow(rocker, false), "buttonSprite", rockerSprite, "resetRadius", 0.8f);
 
             // x 37: the push wall hangs from a pivot at y 4.5; pushed from the left it swings up to lie along x 37-41.5.
+            // Each turn switches the power lines at x 8.
             GameObject wallRoot = Make.Obj("Push Wall", null, 37f, 4.5f);
             GameObject wall = Make.Obj("Wall", wallRoot, 0f, 0f, null, Layers.Ground);
             Make.Sprite(wall, "push wall");
@@ -169,11 +181,12 @@ namespace Example
                 Make.Box(trigger, 0.5f, 4.5f, true);
                 Make.Add<objPushWallTrigger>(trigger, "myWall", wallScript);
             }
-            Make.Add<pushWallManager>(wallRoot, "isMagnetic", false, "topMagnet", topPanel.gameObject, "sideMagnet", sidePanel.gameObject,
-                "myWallScript", wallScript, "magneticColider", magnetic, "nonMagneticColider", plain);
+            pushWallManager wallManager = Make.Add<pushWallManager>(wallRoot, "isMagnetic", false, "topMagnet", topPanel.gameObject,
+                "sideMagnet", sidePanel.gameObject, "myWallScript", wallScript, "magneticColider", magnetic, "nonMagneticColider", plain);
 
             // x 45-52: the pull switch's handle rests at y 2.2, in reach; pulled down it lights the other two lights, and
-            // the bolt doors open once all four are on.
+            // the bolt doors open once all four are on. Let go, it makes the push wall magnetic (or plain again) and turns
+            // it.
             GameObject bolt = Make.Obj("Bolt Doors", null, 50f, 0f);
             ObjectLight[] lights = new ObjectLight[4];
             for (int i = 0; i < 4; i++) lights[i] = Lamp("Light " + (i + 1), bolt, -1.5f + i, 7f);
@@ -199,6 +212,10 @@ namespace Example
             Make.On(pickup.onDropped, pullScript, "onReleased");
             Make.On(pullScript.onSwitchTurnedOn, lights[0], "turnLightOn");
             Make.On(pullScript.onSwitchTurnedOn, lights[1], "turnLightOn");
+            Make.On(pullScript.onSwitchTurnedOff, wallManager, "toggleMagnetic");
+            Make.On(pullScript.onSwitchTurnedOff, wallScript, "rotate");
+            Make.On(Ev(floorButton, "onButtonReset"), redPanel, "togglePanelOnOff");
+            Make.On(Ev(floorButton, "onButtonReset"), lights[0], "toggleLight");
 
             UnityEvent on = Ev(rockerScript, "onButtonTurnedOn"), off = Ev(rockerScript, "onButtonTurnedOff");
             Make.On(on, doors, "toggleDoors");
@@ -207,6 +224,15 @@ namespace Example
             {
                 Make.On(on, lights[i], "turnLightOn");
                 Make.On(off, lights[i], "turnLightOff");
+            }
+            foreach (movingBox door in new[] { top, bottom })
+            {
+                Make.On(redPanel.onMagnetConnect, door, "moveToPositionTwo");
+                Make.On(redPanel.onMagnetDisconnect, door, "moveToPositionOne");
+            }
+            foreach (Object target in new Object[] { line, cableLine })
+            {
+                Make.On(Ev(wallScript, "onFinshedSpinningDown"), target, "togglePower");
             }
 
             // Dressing, overhead from x 56: background, pulley, cog, tiles with their shadow, a one-way platform.
@@ -304,7 +330,7 @@ namespace Example
         }
 
         // A mover: a kinematic solid box going between two points, with its sounds and chain; a platform also gets the
-        // trigger Move rides on (layer 7) and a collision child that stops it on hitting the ground.
+        // trigger Move rides on (layer 7) and a collision child that stops it on hitting the ground or a magnet.
         static movingBox Mover(string name, float x1, float y1, float x2, float y2, float width, float height, float speed, bool platform)
         {
             GameObject root = Make.Obj(name);
@@ -323,7 +349,8 @@ namespace Example
             chain.positionCount = 2;
             return Make.Add<movingBox>(root, "box", box, "position1", Make.Obj("Position 1", root, x1, y1).transform,
                 "position2", Make.Obj("Position 2", root, x2, y2).transform, "debugSize", new Vector2(width, height),
-                "speedToMove", speed, "howLongToWait", 1f, "easeType", Ease.InOutQuart, "canStopMover", Make.Mask(Layers.Ground),
+                "speedToMove", speed, "howLongToWait", 1f, "easeType", Ease.InOutQuart,
+                "canStopMover", Make.Mask(Layers.Ground, Layers.Magnet),
                 "staticMaterial", new PhysicsMaterial2D { name = "static", friction = 0.4f },
                 "movingMaterial", new PhysicsMaterial2D { name = "moving", friction = 0f }, "showChain", true, "theChain", chain,
                 "sfx_Start", Prefabs.Sound(root, "mover start"), "sfx_Stop", Prefabs.Sound(root, "mover stop"),
