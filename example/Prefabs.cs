@@ -29,12 +29,12 @@ namespace Example
             Engine.MakePrefab(Magnet);
         }
 
-        static ParticleSystem Particles(string name, GameObject parent)
+        public static ParticleSystem Particles(string name, GameObject parent)
         {
             return Make.Obj(name, parent).AddComponent<ParticleSystem>();
         }
 
-        static AudioSource Sound(GameObject go, string clip)
+        public static AudioSource Sound(GameObject go, string clip)
         {
             return Make.Add<AudioSource>(go, "clip", new AudioClip(clip), "playOnAwake", false);
         }
@@ -99,7 +99,7 @@ namespace Example
             SpriteRenderer arrowSprite = Make.Sprite(arrow, "arrow");
 
             Make.Add<Move>(root);
-            Make.Add<Jump>(root);
+            Make.Add<Jump>(root, "jumpHeightWithMagnet", 5f);
             Make.Add<Ground>(root, "colliderOffset", new Vector3(0.45f, 0f, 0f), "groundLength", 0.85f,
                 "groundLayer", groundAndMoving, "groundLayerWithoutMoving", ground,
                 "movingLayer", Make.Mask(Layers.MovingPlatform), "slopeLayer", 0);
@@ -204,7 +204,7 @@ namespace Example
             Make.Add<MagnetConnection>(root, "myPlatform", platform, "myPickUp", pickUp, "myPoles", poles,
                 "checkRadius", 0.6f, "panelSurfaces", Make.Mask(Layers.Ground), "disconnectCooldown", 0f);
             Make.Add<MagnetState>(root, "magnetType", MagnetState.Type.Switcher, "currentState", MagnetState.States.Red,
-                "poles", poles, "redPolesLayer", Layers.RedPoles, "bluePolesLayer", Layers.BluePoles);
+                "poles", poles);
             Make.Add<MagnetDestroy>(root, "downCheck", 0.5f, "upCheck", 0.5f, "squishLayer", squish, "timeUntilReload", 1f,
                 "deathTimerMax", 0.5f, "deathParticles", death, "spriteLayer", juice, "pickUpLayer", pickUp);
             root.AddComponent<MagnetEditor>();
