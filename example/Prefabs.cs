@@ -99,7 +99,7 @@ namespace Example
             SpriteRenderer arrowSprite = Make.Sprite(arrow, "arrow");
 
             Make.Add<Move>(root);
-            Make.Add<Jump>(root, "jumpHeightWithMagnet", 5f);
+            Make.Add<Jump>(root, "jumpHeightWithMagnet", 12f);
             Make.Add<Ground>(root, "colliderOffset", new Vector3(0.45f, 0f, 0f), "groundLength", 0.85f,
                 "groundLayer", groundAndMoving, "groundLayerWithoutMoving", ground,
                 "movingLayer", Make.Mask(Layers.MovingPlatform), "slopeLayer", 0);
