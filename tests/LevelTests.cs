@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The level's machinery in "W1 Level 1" (jobs J12-J20 of shared/jobs.md) and the rules it rests on.
+    // The level's machinery in "W1 Level 1" (jobs J12-J20) and the rules it rests on.
     public class LevelTests : World
     {
         static T Get<T>(object target, string field) { return (T)Field(target, field); }
