@@ -16,14 +16,14 @@ namespace Tests
         static void Step()
         {
             float t = Time.fixedTime;
-            while (Time.fixedTime == t) Frames(1);
+            while (Time.fixedTime == t) Engine.Frames(1);
         }
 
         // A press of Throw short of the hold time, beside the magnet: it is taken and the next release throws.
         static void PickUpMagnet()
         {
             Put(Player, 3f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Tap("Throw");
         }
 
@@ -32,9 +32,9 @@ namespace Tests
         static void HoldConnectedMagnet()
         {
             Put(Magnet, 7f, 3.5f);
-            Frames(20);
+            Engine.Frames(20);
             Put(Player, 6.2f, 3.6f);
-            Frames(1);
+            Engine.Frames(1);
             Tap("Throw");
         }
 
@@ -49,9 +49,9 @@ namespace Tests
         {
             Device.SwitchScheme("Gamepad");
             Press("Throw");
-            Frames(30);
+            Engine.Frames(30);
             Press("Aim", x, y);
-            Frames(12);
+            Engine.Frames(12);
         }
 
         [Fact]
@@ -61,22 +61,22 @@ namespace Tests
             Rigidbody2D body = Player.GetComponent<Rigidbody2D>();
             Animator anim = Player.GetComponentInChildren<Animator>();
             Press("Movement", -1f);
-            Frames(1);
+            Engine.Frames(1);
             float v = body.velocity.x;
-            Frames(6);
+            Engine.Frames(6);
             // Five steps of maxAcceleration 52 x 0.02 s on the ground.
             Assert.Equal(v - 5.2f, body.velocity.x, 3);
             Assert.Equal(-1f, Player.transform.localScale.x);
             Assert.Equal(2f, anim.GetFloat("Running"));
-            Frames(30);
+            Engine.Frames(30);
             Assert.Equal(-10f, body.velocity.x, 3);
 
             // In the air the change is maxAirAcceleration 50 x 0.02 s a step.
             Put(Player, 0f, 8f);
             Press("Movement", 1f);
-            Frames(1);
+            Engine.Frames(1);
             v = body.velocity.x;
-            Frames(6);
+            Engine.Frames(6);
             Assert.Equal(v + 5f, body.velocity.x, 3);
             Assert.Equal(1f, Player.transform.localScale.x);
             NoErrors();
@@ -89,7 +89,7 @@ namespace Tests
             Jump jump = Player.GetComponent<Jump>();
             Animator anim = Player.GetComponentInChildren<Animator>();
             Juice juice = Player.GetComponentInChildren<Juice>();
-            ParticleSystem small = (ParticleSystem)Field(juice, "smallLandParticles"), big = (ParticleSystem)Field(juice, "landParticles");
+            ParticleSystem small = (ParticleSystem)Engine.Get(juice, "smallLandParticles"), big = (ParticleSystem)Engine.Get(juice, "landParticles");
             small.Stop();
             big.Stop();
             Press("Jump");
@@ -97,14 +97,14 @@ namespace Tests
             Assert.Equal(Mathf.Sqrt(2f * 9.81f * 7.3f), jump.velocity.y, 3);
             Assert.True(anim.GetBool("Jump"));
             Assert.False(anim.GetBool("Landed"));
-            Frames(3);
+            Engine.Frames(3);
             Assert.Equal(3f, jump.body.gravityScale);
             // Let go while rising: the heavier gravity.
             Release("Jump");
-            Frames(2);
+            Engine.Frames(2);
             Assert.True(jump.body.velocity.y > 0f);
             Assert.Equal(6.17f, jump.body.gravityScale);
-            Frames(60);
+            Engine.Frames(60);
             Assert.Equal(0.8f, Player.transform.position.y, 2);
             Assert.True(anim.GetBool("Landed"));
             Assert.True(small.isPlaying || big.isPlaying);
@@ -118,11 +118,11 @@ namespace Tests
             GameObject magnet = Magnet;
             Carry carry = Player.GetComponent<Carry>();
             Put(Player, 3f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Assert.True(Find("Pickup Indicator").activeSelf);
             Assert.Equal(magnet.transform.position, Find("Pickup Indicator").transform.position);
             Press("Throw");
-            Frames(2);
+            Engine.Frames(2);
             HingeJoint2D joint = Player.GetComponent<HingeJoint2D>();
             Assert.Same(magnet, carry.theObject);
             Assert.True(joint.enabled);
@@ -132,7 +132,7 @@ namespace Tests
             Assert.Equal("Character", Find("Frame").GetComponent<SpriteRenderer>().sortingLayerName);
             uiMagnetButton hud = Find<uiMagnetButton>();
             Assert.Same(magnet, hud.currentMagnet);
-            Assert.Equal((Color)Field(hud, "redColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
+            Assert.Equal((Color)Engine.Get(hud, "redColour"), ((Image)Engine.Get(hud, "magnetButtonSprite")).color);
             NoErrors();
         }
 
@@ -148,7 +148,7 @@ namespace Tests
             Assert.Equal(new Vector2(1f, 0f), thrower.dir_Actual);
             // p0 + v t + g t^2 / 2, a point every 0.05 s, with the magnet's own gravity (scale 2); from 0.3 s the
             // points reach into the floor and stop.
-            GameObject[] points = (GameObject[])Field(Player.GetComponentInChildren<Points>(), "points");
+            GameObject[] points = (GameObject[])Engine.Get(Player.GetComponentInChildren<Points>(), "points");
             Vector3 start = thrower.trajectoryStartingPoint.position;
             Vector3 p4 = points[4].transform.position;
             Assert.Equal(start.x + 20f * 0.2f, p4.x, 3);
@@ -167,13 +167,13 @@ namespace Tests
             Assert.True(Find("Normal Hands").activeSelf);
 
             // Taken again, a release short of the hold time throws at quickThrowForce, the stick's y at least 0.4.
-            Frames(10);
+            Engine.Frames(10);
             Release("Aim");
             Put(magnet, 4f, 0.4f);
             PickUpMagnet();
             Press("Aim", 1f, 0f);
             Press("Throw");
-            Frames(2);
+            Engine.Frames(2);
             Release("Throw");
             Step();
             Assert.Equal(10f, magnet.GetComponent<Rigidbody2D>().velocity.x, 3);
@@ -218,7 +218,7 @@ namespace Tests
             Assert.True(Find("Flash").GetComponent<SpriteRenderer>().enabled);
             Assert.True(Find("Change State Particles").GetComponent<ParticleSystem>().isPlaying);
             uiMagnetButton hud = Find<uiMagnetButton>();
-            Assert.Equal((Color)Field(hud, "blueColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
+            Assert.Equal((Color)Engine.Get(hud, "blueColour"), ((Image)Engine.Get(hud, "magnetButtonSprite")).color);
             // Off the panel, which has said so: the power line is off.
             Assert.False(connection.connected);
             Assert.False(magnet.GetComponent<Rigidbody2D>().isKinematic);
@@ -234,21 +234,21 @@ namespace Tests
             Start("W1 Level 1");
             GameObject robot = Player;
             Put(robot, 28f, 0.8f);
-            Frames(2);
+            Engine.Frames(2);
             CrushFromAbove(28f, 1.6f);
-            Frames(2);
+            Engine.Frames(2);
             Hurt hurt = robot.GetComponent<Hurt>();
             Assert.True(hurt.dead);
             Assert.False(hurt.myInput.enabled);
-            Assert.False(((GameObject)Field(hurt, "spriteLayer")).activeSelf);
-            Assert.True(((ParticleSystem)Field(hurt, "deathParticles")).isPlaying);
-            Frames(55);
+            Assert.False(((GameObject)Engine.Get(hurt, "spriteLayer")).activeSelf);
+            Assert.True(((ParticleSystem)Engine.Get(hurt, "deathParticles")).isPlaying);
+            Engine.Frames(55);
             Assert.Same(robot, Player);
-            Frames(10);
+            Engine.Frames(10);
             transitionManager transitions = Find<transitionManager>();
             Assert.True(transitions.transitionActive);
-            Assert.Equal(transitionManager.TransitionType.Reset, Field(transitions, "currentTransitionType"));
-            Frames(40);
+            Assert.Equal(transitionManager.TransitionType.Reset, Engine.Get(transitions, "currentTransitionType"));
+            Engine.Frames(40);
             Assert.NotSame(robot, Player);
             Assert.Equal("W1 Level 1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
             NoErrors();
@@ -262,18 +262,18 @@ namespace Tests
             PickUpMagnet();
             // Held at the hand, inside the blue field that hangs from y 5 to y 2.
             Put(Player, 7.2f, 3.2f);
-            Frames(5);
+            Engine.Frames(5);
             Carry carry = Player.GetComponent<Carry>();
             Assert.True(magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.True(carry.holdingAnAttractedMagnet);
             Assert.Equal(90f, Player.GetComponent<HingeJoint2D>().limits.min);
-            Assert.Equal(2f, Field(Player.GetComponent<Move>(), "airAccelToUse"));
+            Assert.Equal(2f, Engine.Get(Player.GetComponent<Move>(), "airAccelToUse"));
 
             Put(Player, 3f, 0.8f);
-            Frames(5);
+            Engine.Frames(5);
             Assert.False(magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.Equal(20f, Player.GetComponent<HingeJoint2D>().limits.min);
-            Assert.Equal(50f, Field(Player.GetComponent<Move>(), "airAccelToUse"));
+            Assert.Equal(50f, Engine.Get(Player.GetComponent<Move>(), "airAccelToUse"));
             NoErrors();
         }
 
@@ -283,7 +283,7 @@ namespace Tests
             Start("W1 Level 1");
             GameObject magnet = Magnet;
             Put(magnet, 8.5f, 3.5f);
-            Frames(20);
+            Engine.Frames(20);
             MagnetConnection connection = magnet.GetComponent<MagnetConnection>();
             Rigidbody2D body = magnet.GetComponent<Rigidbody2D>();
             Assert.True(connection.connected);
@@ -317,23 +317,23 @@ namespace Tests
             GameObject magnet = Magnet;
             PickUpMagnet();
             Tap("Throw");
-            Frames(10);
+            Engine.Frames(10);
             uiMagnetButton hud = Find<uiMagnetButton>();
             Assert.True(hud.magnetIsAwake);
             Put(Player, 0f, 0.8f);
             Put(magnet, 28f, 0.4f);
-            Frames(2);
+            Engine.Frames(2);
             CrushFromAbove(28f, 0.8f);
-            Frames(25);
+            Engine.Frames(25);
             MagnetDestroy destroy = magnet.GetComponent<MagnetDestroy>();
             Assert.False(destroy.dead);
-            Frames(10);
+            Engine.Frames(10);
             Assert.True(destroy.dead);
-            Assert.False(((GameObject)Field(destroy, "spriteLayer")).activeSelf);
+            Assert.False(((GameObject)Engine.Get(destroy, "spriteLayer")).activeSelf);
             Assert.False(hud.magnetIsAwake);
-            Assert.Equal((Color)Field(hud, "offColour"), ((Image)Field(hud, "magnetButtonSprite")).color);
-            Assert.True(((ParticleSystem)Field(destroy, "deathParticles")).isPlaying);
-            Frames(65);
+            Assert.Equal((Color)Engine.Get(hud, "offColour"), ((Image)Engine.Get(hud, "magnetButtonSprite")).color);
+            Assert.True(((ParticleSystem)Engine.Get(destroy, "deathParticles")).isPlaying);
+            Engine.Frames(65);
             Assert.True(magnet == null);
             Assert.Equal(new Vector3(4f, 1f, 0f), Find("Magnet Spawn").transform.position);
             Assert.NotNull(Magnet);
@@ -348,9 +348,9 @@ namespace Tests
             Start("W1 Level 1");
             // Dropped from y 8, the robot lands 30 frames later, long after its coyote time.
             Put(Player, 0f, 8f);
-            Frames(30 - framesEarly);
+            Engine.Frames(30 - framesEarly);
             Tap("Jump", 1);
-            Frames(framesEarly + 6);
+            Engine.Frames(framesEarly + 6);
             Assert.Equal(jumps, Player.transform.position.y > 1.2f);
         }
 
@@ -362,13 +362,13 @@ namespace Tests
             Start("W1 Level 1");
             // Off the right edge of the bolt doors' top leaf (x 50.5, y 6).
             Put(Player, 50f, 6.8f);
-            Frames(5);
+            Engine.Frames(5);
             Press("Movement", 1f);
             Ground ground = Player.GetComponent<Ground>();
-            for (int i = 0; i < 60 && ground.GetOnGround(); i++) Frames(1);
-            Frames(framesLate);
+            for (int i = 0; i < 60 && ground.GetOnGround(); i++) Engine.Frames(1);
+            Engine.Frames(framesLate);
             Tap("Jump", 1);
-            Frames(3);
+            Engine.Frames(3);
             Assert.Equal(jumps, Player.GetComponent<Rigidbody2D>().velocity.y > 5f);
         }
 
@@ -399,7 +399,7 @@ namespace Tests
             GameObject magnet = Magnet;
             // Red: attracted by the blue field at x 8, not by the red one at x 12.
             Put(magnet, x, y);
-            Frames(3);
+            Engine.Frames(3);
             Assert.Equal(attracted, magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.Equal(attracted, magnet.GetComponent<Rigidbody2D>().velocity.y > 0f);
         }
@@ -428,12 +428,12 @@ namespace Tests
             if (aiming)
             {
                 Press("Throw");
-                Frames(30);
+                Engine.Frames(30);
             }
             // Pulled 3 units from the hand in a frame without a physics step, so the joint doesn't bring it back.
             Time.timeScale = 0f;
             Put(magnet, 0.5f, 3f);
-            Frames(1);
+            Engine.Frames(1);
             Time.timeScale = 1f;
             Step();
             Assert.False(Player.GetComponent<Carry>().carryingAnObject);

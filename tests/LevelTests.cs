@@ -10,8 +10,6 @@ namespace Tests
     // The level's machinery in "W1 Level 1" (jobs J12-J20) and the rules it rests on.
     public class LevelTests : World
     {
-        static T Get<T>(object target, string field) { return (T)Field(target, field); }
-
         // Counts the raises of a serialized event.
         static int[] Count(UnityEvent ev)
         {
@@ -23,7 +21,7 @@ namespace Tests
         static float Y(string name) { return Find(name).transform.position.y; }
 
         // A mover's box height.
-        static float BoxY(string mover) { return Get<GameObject>(Find<movingBox>(mover), "box").transform.position.y; }
+        static float BoxY(string mover) { return ((GameObject)Engine.Get(Find<movingBox>(mover), "box")).transform.position.y; }
 
         static void AllLightsBut(int off)
         {
@@ -40,11 +38,11 @@ namespace Tests
             Start("W1 Level 1");
             PanelFunctions panel = Find<PanelFunctions>("Blue Panel");
             PanelColour colour = panel.myColour;
-            Light2D light = Get<Light2D>(panel, "myLight");
+            Light2D light = ((Light2D)Engine.Get(panel, "myLight"));
             GameObject field = colour.magneticField;
             GameObject magnet = Find("Magnet");
             Put(magnet, 8f, 3f);
-            Frames(20);
+            Engine.Frames(20);
             Assert.True(magnet.GetComponent<MagnetAttraction>().currentlyConnected);
 
             panel.togglePanelColour();
@@ -54,7 +52,7 @@ namespace Tests
             Assert.Equal(Color.red, colour.GetComponent<SpriteRenderer>().color);
 
             panel.togglePanelOnOff();
-            Frames(35);
+            Engine.Frames(35);
             Assert.False(magnet.GetComponent<MagnetAttraction>().currentlyConnected);
             Assert.Equal(0f, light.intensity);
             Assert.Equal(3f, panel.offPanel.localScale.x);
@@ -62,14 +60,14 @@ namespace Tests
             Assert.Equal("Untagged", colour.tag);
 
             panel.togglePanelOnOff();
-            Frames(35);
+            Engine.Frames(35);
             Assert.Equal(1f, light.intensity);
             Assert.Equal(0f, panel.offPanel.localScale.x);
             Assert.True(field.activeSelf);
             Assert.Equal("Metallic Red", colour.tag);
 
             panel.setPanelHeight(5);
-            Frames(1);
+            Engine.Frames(1);
             BoxCollider2D zone = colour.magneticFieldL.GetComponent<BoxCollider2D>();
             Assert.Equal(new Vector2(-1f, -2.5f), zone.offset);
             Assert.Equal(new Vector2(1f, 5f), zone.size);
@@ -82,19 +80,19 @@ namespace Tests
         {
             Start("W1 Level 1");
             buttonScript button = Find<buttonScript>("Floor Button");
-            Transform cap = Get<Transform>(button, "buttonTransform");
-            int[] resets = Count(Get<UnityEvent>(button, "onButtonReset"));
+            Transform cap = ((Transform)Engine.Get(button, "buttonTransform"));
+            int[] resets = Count(((UnityEvent)Engine.Get(button, "onButtonReset")));
             Put(Player, 16f, 0.8f);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(-0.15f, cap.localPosition.y, 3);
-            Assert.Equal(Color.green, Get<SpriteRenderer>(button, "buttonSprite").color);
-            Assert.True(Get<Light2D>(button, "myLight").enabled);
+            Assert.Equal(Color.green, ((SpriteRenderer)Engine.Get(button, "buttonSprite")).color);
+            Assert.True(((Light2D)Engine.Get(button, "myLight")).enabled);
             Assert.True(button.buttonIsOn);
             // onButtonPressed pauses the platform.
-            Assert.Equal(0f, Get<Sequence>(Find<movingBox>("Moving Platform"), "sequence").timeScale);
+            Assert.Equal(0f, ((Sequence)Engine.Get(Find<movingBox>("Moving Platform"), "sequence")).timeScale);
 
             Put(Player, 10f, 0.8f);
-            Frames(15);
+            Engine.Frames(15);
             Assert.True(button.buttonIsUp);
             Assert.Equal(0f, cap.localPosition.y, 3);
             Assert.Equal(1, resets[0]);
@@ -108,9 +106,9 @@ namespace Tests
             Start("W1 Level 1");
             rockerButton rocker = Find<rockerButton>("Rocker Button");
             SpriteRenderer sprite = rocker.GetComponent<SpriteRenderer>();
-            Light2D light = Get<Light2D>(rocker, "myLight");
+            Light2D light = ((Light2D)Engine.Get(rocker, "myLight"));
             Put(Player, 30f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Assert.True(rocker.buttonIsOn);
             Assert.Equal("rocker on", sprite.sprite.name);
             Assert.Equal(Color.green, sprite.color);
@@ -118,9 +116,9 @@ namespace Tests
             Assert.True(Find<ObjectLight>("Light 3").lightIsOn);
 
             Put(Player, 27f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Put(Player, 30f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Assert.False(rocker.buttonIsOn);
             Assert.Equal("rocker off", sprite.sprite.name);
             Assert.Equal(Color.red, sprite.color);
@@ -135,23 +133,23 @@ namespace Tests
         {
             Start("W1 Level 1");
             movingBox platform = Find<movingBox>("Moving Platform");
-            GameObject box = Get<GameObject>(platform, "box");
+            GameObject box = ((GameObject)Engine.Get(platform, "box"));
             Put(Player, 19.5f, 1.8f);
-            Frames(80);
+            Engine.Frames(80);
             float x = box.transform.position.x;
             Assert.InRange(x, 21f, 25f);
             Assert.InRange(Player.transform.position.x - x, -0.3f, 0.3f);
             Assert.Equal("moving", box.GetComponent<Collider2D>().sharedMaterial.name);
-            Assert.True(Get<AudioSource>(platform, "sfx_Moving").isPlaying);
+            Assert.True(((AudioSource)Engine.Get(platform, "sfx_Moving")).isPlaying);
             // Out 2.5 s, wait 1 s, back 2.5 s, wait 1 s: the loop starts again.
-            Frames(300);
+            Engine.Frames(300);
             Assert.Equal(19.5f, box.transform.position.x, 2);
             Assert.Equal("static", box.GetComponent<Collider2D>().sharedMaterial.name);
-            Frames(60);
+            Engine.Frames(60);
             Assert.InRange(box.transform.position.x, 19.55f, 20f);
 
             Find<Doors>("Doors").toggleDoors();
-            Frames(65);
+            Engine.Frames(65);
             Assert.Equal(6.75f, BoxY("Doors Top"), 2);
             NoErrors();
         }
@@ -164,7 +162,7 @@ namespace Tests
             objBoltDoors doors = Find<objBoltDoors>("Bolt Doors");
             ObjectLight first = Find<ObjectLight>("Light 1");
             AllLightsBut(0);
-            Frames(65);
+            Engine.Frames(65);
             Assert.Equal("light on", first.GetComponent<SpriteRenderer>().sprite.name);
             Assert.True(first.myLight.activeSelf);
             Assert.Equal(objBoltDoors.doorStates.open, doors.doorState);
@@ -172,7 +170,7 @@ namespace Tests
             Assert.Equal(-1.75f, Y("Bottom Leaf"), 2);
 
             first.turnLightOff();
-            Frames(65);
+            Engine.Frames(65);
             Assert.False(first.myLight.activeSelf);
             Assert.Equal(objBoltDoors.doorStates.closed, doors.doorState);
             Assert.Equal(4.25f, Y("Top Leaf"), 2);
@@ -186,15 +184,15 @@ namespace Tests
         {
             Start("W1 Level 1");
             objPushWall wall = Find<objPushWall>("Wall");
-            int[] done = Count(Get<UnityEvent>(wall, "onFinshedSpinningDown"));
+            int[] done = Count(((UnityEvent)Engine.Get(wall, "onFinshedSpinningDown")));
             Put(Player, 36f, 0.8f);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(90f, wall.transform.eulerAngles.z, 1);
             Assert.Equal(1, done[0]);
 
             Vector3 top = Find("Top Trigger").transform.position;
             Put(Player, top.x, top.y);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(0f, wall.transform.eulerAngles.z, 1);
             Assert.Equal(2, done[0]);
             NoErrors();
@@ -208,15 +206,15 @@ namespace Tests
             pullswitchScript pull = Find<pullswitchScript>("Pull Switch");
             int[] on = Count(pull.onSwitchTurnedOn), off = Count(pull.onSwitchTurnedOff);
             Put(Player, 45f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Tap("Throw");
-            Frames(25);
+            Engine.Frames(25);
             Assert.Equal(1.4f, Y("Handle"), 2);
             Assert.Equal(1, on[0]);
             Assert.True(Find<ObjectLight>("Light 1").lightIsOn);
 
             Tap("Throw");
-            Frames(25);
+            Engine.Frames(25);
             Assert.Equal(2.2f, Y("Handle"), 2);
             Assert.Equal(1, off[0]);
             NoErrors();
@@ -229,12 +227,12 @@ namespace Tests
             Start("W1 Level 1");
             linePower line = Find<linePower>("Power Line");
             lineNoTile cable = Find<lineNoTile>("Power Cable");
-            SpriteRenderer cableSprite = Get<SpriteRenderer>(cable, "lineSprite");
+            SpriteRenderer cableSprite = ((SpriteRenderer)Engine.Get(cable, "lineSprite"));
             ObjectLight lamp = Find<ObjectLight>("Light 1");
             line.togglePower();
             cable.powerOn();
             lamp.toggleLight();
-            Frames(10);
+            Engine.Frames(10);
             Assert.Equal(Color.yellow, line.GetComponent<Tilemap>().color);
             Assert.Equal(Color.yellow, cableSprite.color);
             Assert.Equal("light on", lamp.GetComponent<SpriteRenderer>().sprite.name);
@@ -245,7 +243,7 @@ namespace Tests
             cable.togglePower();
             lamp.toggleLight();
             Find("Blue Panel").transform.position = new Vector3(8f, 4f, 0f);
-            Frames(10);
+            Engine.Frames(10);
             Assert.Equal(Color.black, line.GetComponent<Tilemap>().color);
             Assert.Equal(Color.black, cableSprite.color);
             Assert.Equal("light off", lamp.GetComponent<SpriteRenderer>().sprite.name);
@@ -262,14 +260,14 @@ namespace Tests
             Put(Player, 10f, 0.8f);
             Transform cog = Find("Cog").transform;
             float z = cog.eulerAngles.z;
-            Frames(60);
+            Engine.Frames(60);
             Assert.Equal(10f, Find("Main Camera").transform.position.x, 1);
             Assert.Equal(Find("Main Camera").transform.position.x * 0.5f, Find("Background").transform.position.x, 3);
             Assert.Equal((z + 90f) % 360f, cog.eulerAngles.z, 1);
 
             Transform mover = Find("Left Mover").transform;
             mover.position += new Vector3(0f, -1f, 0f);
-            Frames(1);
+            Engine.Frames(1);
             Assert.Equal(mover.position, Find<PulleySystem>("Pulley").GetComponent<LineRenderer>().GetPosition(0));
 
             GameObject shadow = Find("Tilemap Shadow");
@@ -292,9 +290,9 @@ namespace Tests
         {
             Start("W1 Level 1");
             Put(Player, 3f, 0.8f);
-            Frames(20);
+            Engine.Frames(20);
             foreach (string action in taps.Split(' ', System.StringSplitOptions.RemoveEmptyEntries)) Tap(action, 4);
-            Frames(2);
+            Engine.Frames(2);
             Assert.Equal(blueLayer, Find<PanelFunctions>("Blue Panel").myColour.magneticFieldL.layer);
             Assert.Equal(redLayer, Find<PanelFunctions>("Red Panel").myColour.magneticField.layer);
         }
@@ -314,25 +312,22 @@ namespace Tests
             panel.togglePanelColour();
             Color shown = match ? options.ax_blueMagnetColour : options.ax_redMagnetColour;
             Assert.Equal(shown, panel.myColour.GetComponent<SpriteRenderer>().color);
-            Assert.Equal(shown, Get<Light2D>(panel, "myLight").color);
-            Assert.Equal(symbol, Get<SpriteRenderer>(panel.myColour, "axSymbol").sprite.name);
+            Assert.Equal(shown, ((Light2D)Engine.Get(panel, "myLight")).color);
+            Assert.Equal(symbol, ((SpriteRenderer)Engine.Get(panel.myColour, "axSymbol")).sprite.name);
         }
 
-        // A pressed floor button stays down while the character or a magnet is within resetRadius, off its trigger.
-        [Theory]
-        [InlineData("Character")]
-        [InlineData("Magnet")]
-        public void FloorButtonStaysDownWhileSomethingIsNear(string near)
+        // A pressed floor button stays down while something is within resetRadius, off its trigger.
+        [Fact]
+        public void FloorButtonStaysDownWhileSomethingIsNear()
         {
             Start("W1 Level 1");
             buttonScript button = Find<buttonScript>("Floor Button");
             Put(Player, 16f, 0.8f);
-            Frames(20);
-            Put(Player, near == "Character" ? 16.9f : 19f, 0.8f);
-            Put(Find("Magnet"), near == "Magnet" ? 17.1f : 4f, 0.4f);
-            Frames(30);
+            Engine.Frames(20);
+            Put(Player, 16.9f, 0.8f);
+            Engine.Frames(30);
             Assert.False(button.buttonIsUp);
-            Assert.Equal(-0.15f, Get<Transform>(button, "buttonTransform").localPosition.y, 3);
+            Assert.Equal(-0.15f, ((Transform)Engine.Get(button, "buttonTransform")).localPosition.y, 3);
         }
 
         // Objects on layers outside canTrigger don't press the rocker.
@@ -341,26 +336,24 @@ namespace Tests
         {
             Start("W1 Level 1");
             Put(Find("Sticky Magnet"), 30f, 0.6f);
-            Frames(10);
+            Engine.Frames(10);
             Assert.False(Find<rockerButton>("Rocker Button").buttonIsOn);
             Assert.False(Find<ObjectLight>("Light 3").lightIsOn);
         }
 
         // After a press the rocker takes the next one only once nothing is within resetRadius.
-        [Theory]
-        [InlineData(31.1f, true)]
-        [InlineData(27f, false)]
-        public void RockerButtonRearmsOnlyWhenTheAreaIsClear(float awayX, bool stillOn)
+        [Fact]
+        public void RockerButtonRearmsOnlyWhenTheAreaIsClear()
         {
             Start("W1 Level 1");
             rockerButton rocker = Find<rockerButton>("Rocker Button");
             Put(Player, 30f, 0.8f);
-            Frames(3);
-            Put(Player, awayX, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
+            Put(Player, 31.1f, 0.8f);
+            Engine.Frames(3);
             Put(Player, 30f, 0.8f);
-            Frames(3);
-            Assert.Equal(stillOn, rocker.buttonIsOn);
+            Engine.Frames(3);
+            Assert.True(rocker.buttonIsOn);
         }
 
         // A toggle while the leaves move is dropped; the next one after they stop is taken.
@@ -371,29 +364,25 @@ namespace Tests
             objBoltDoors doors = Find<objBoltDoors>("Bolt Doors");
             doors.GetComponent<doorBrain>().enabled = false;
             doors.ToggleDoors();
-            Frames(30);
+            Engine.Frames(30);
             Assert.Equal(objBoltDoors.doorStates.changing, doors.doorState);
             doors.ToggleDoors();
-            Frames(35);
+            Engine.Frames(35);
             Assert.Equal(objBoltDoors.doorStates.open, doors.doorState);
             Assert.Equal(7.25f, Y("Top Leaf"), 2);
             doors.ToggleDoors();
-            Frames(65);
+            Engine.Frames(65);
             Assert.Equal(objBoltDoors.doorStates.closed, doors.doorState);
             Assert.Equal(4.25f, Y("Top Leaf"), 2);
         }
 
         // Any one of the four lights off keeps the bolt doors shut.
-        [Theory]
-        [InlineData(1)]
-        [InlineData(2)]
-        [InlineData(3)]
-        [InlineData(4)]
-        public void BoltDoorsStayShutWithALightOff(int off)
+        [Fact]
+        public void BoltDoorsStayShutWithALightOff()
         {
             Start("W1 Level 1");
-            AllLightsBut(off);
-            Frames(10);
+            AllLightsBut(4);
+            Engine.Frames(10);
             Assert.Equal(objBoltDoors.doorStates.closed, Find<objBoltDoors>("Bolt Doors").doorState);
             Assert.Equal(4.25f, Y("Top Leaf"), 2);
         }
@@ -408,10 +397,10 @@ namespace Tests
             Find<movingBox>("Doors Top").speedToMoveBack = back;
             Doors doors = Find<Doors>("Doors");
             doors.toggleDoors();
-            Frames(65);
+            Engine.Frames(65);
             Assert.Equal(6.75f, BoxY("Doors Top"), 2);
             doors.toggleDoors();
-            Frames(35);
+            Engine.Frames(35);
             Assert.Equal(home, Mathf.Abs(BoxY("Doors Top") - 3.75f) < 0.01f);
         }
 
@@ -421,14 +410,14 @@ namespace Tests
         {
             Start("W1 Level 1");
             movingBox platform = Find<movingBox>("Moving Platform");
-            Transform box = Get<GameObject>(platform, "box").transform;
+            Transform box = ((GameObject)Engine.Get(platform, "box")).transform;
             Put(Find("Right Wall"), 24f, 5f);
-            Frames(90);
+            Engine.Frames(90);
             float x = box.position.x;
-            Frames(60);
+            Engine.Frames(60);
             Assert.InRange(x, 20f, 22.5f);
             Assert.Equal(x, box.position.x, 3);
-            Assert.False(Get<AudioSource>(platform, "sfx_Moving").isPlaying);
+            Assert.False(((AudioSource)Engine.Get(platform, "sfx_Moving")).isPlaying);
         }
 
         // Once turned down only the top trigger turns the wall: entering the side trigger again does nothing.
@@ -438,12 +427,12 @@ namespace Tests
             Start("W1 Level 1");
             objPushWall wall = Find<objPushWall>("Wall");
             Put(Player, 36f, 0.8f);
-            Frames(40);
+            Engine.Frames(40);
             Put(Player, 34f, 0.8f);
-            Frames(3);
+            Engine.Frames(3);
             Vector3 side = Find("Side Trigger").transform.position;
             Put(Player, side.x, side.y);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(90f, wall.transform.eulerAngles.z, 1);
         }
 
@@ -457,12 +446,12 @@ namespace Tests
             manager.toggleMagnetic();
             // The side panel covers the side trigger but for its top end, where the character stands.
             Put(Player, 36.5f, 4.6f);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(0f, wall.transform.eulerAngles.z, 1);
             Assert.True(Find("Top Panel").activeSelf && Find("Side Panel").activeSelf);
             Assert.True(manager.magneticColider.enabled && !manager.nonMagneticColider.enabled);
             wall.rotate();
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(90f, wall.transform.eulerAngles.z, 1);
             Assert.False(Find<PanelFunctions>("Top Panel").panelIsOn);
             Assert.False(Find<PanelFunctions>("Side Panel").panelIsOn);

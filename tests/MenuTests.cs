@@ -1,4 +1,5 @@
 using Character;
+using Example;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
@@ -26,8 +27,8 @@ namespace Tests
         static void OpenOptions()
         {
             Tap("Pause");
-            Assert.True(Click("Options"));
-            Frames(1);
+            Assert.True(Game.Click("Options"));
+            Engine.Frames(1);
         }
 
         // Walks the character into the key and lets the rise and punch finish.
@@ -35,9 +36,9 @@ namespace Tests
         {
             Put(Player, 68.5f, 1f);
             Press("Movement", 1f);
-            Frames(20);
+            Engine.Frames(20);
             Release("Movement");
-            Frames(50);
+            Engine.Frames(50);
         }
 
         [Fact]
@@ -52,9 +53,9 @@ namespace Tests
             Assert.Equal(1, progress.totalKeysCollected);
             Assert.Equal(1, PlayerPrefs.GetInt("keyCollected 1"));
             Assert.Equal("W1 Level 1", Scene);
-            Frames(130);
+            Engine.Frames(130);
             Assert.Equal("1", Label("Key Count"));
-            Frames(120);
+            Engine.Frames(120);
             Assert.Equal("W1 Hub", Scene);
             Assert.Equal("1", Label("Key HUD Count"));
             Assert.Equal(0f, Y("Key HUD"), 2);
@@ -72,17 +73,17 @@ namespace Tests
             Assert.Equal("number 1", Art("Second Number"));
             Assert.False(Find<PanelFunctions>("Next Hub Panel").panelIsOn);
             Put(Player, 4f, 1f);
-            Frames(30);
+            Engine.Frames(30);
             Assert.True(shutters.position.y > 1.6f);
             Assert.False(doorway.enabled);
-            Frames(60);
+            Engine.Frames(60);
             Assert.Equal(4.5f, shutters.position.y, 2);
             Assert.True(doorway.enabled);
             Put(Player, 9f, 1f);
-            Frames(5);
+            Engine.Frames(5);
             Assert.True(Find<transitionManager>().transitionActive);
             Assert.True(Find("Magnet Transition").transform.GetChild(0).localScale.x > 0f);
-            Frames(200);
+            Engine.Frames(200);
             Assert.Equal("W1 Level 1", Scene);
             NoErrors();
         }
@@ -91,20 +92,20 @@ namespace Tests
         public void J23_TransitionWipesLoadsAndTakesTheNewLevelsTypeSongAndHud()
         {
             Start("Title Screen");
-            Click("Start");
-            Frames(240);
+            Game.Click("Start");
+            Engine.Frames(240);
             Assert.Equal(0f, Y("Key HUD"), 2);
             transitionManager tm = Find<transitionManager>();
             Transform wipe = Find("Magnet Transition").transform.GetChild(0);
             tm.loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
-            Frames(30);
+            Engine.Frames(30);
             Assert.True(tm.GetComponent<Canvas>().enabled);
             Assert.InRange(wipe.localScale.x, 1f, 19f);
             Assert.Equal("W1 Hub", Scene);
-            Frames(30);
+            Engine.Frames(30);
             Assert.Equal("W1 Level 1", Scene);
             Assert.Equal(19.2f, wipe.localScale.x, 2);
-            Frames(150);
+            Engine.Frames(150);
             levelManager levels = Find<levelManager>();
             Assert.Equal(levelManager.Type.Platformer, levels.currentLevelType);
             Assert.Same(GameObject.FindGameObjectWithTag("Level Manager").GetComponent<levelInfo>(), levels.currentLevelInfo);
@@ -129,7 +130,7 @@ namespace Tests
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal("Menu Controls", pi.currentActionMap.name);
             Assert.True(Find("Pause Menu").activeSelf);
-            Assert.True(Click("Options"));
+            Assert.True(Game.Click("Options"));
             Tap("RightBumper");
             Assert.True(Find("Options Page").activeSelf);
             Assert.False(Find("Controls Page").activeSelf);
@@ -155,9 +156,9 @@ namespace Tests
             Start("W1 Level 1");
             Object.Destroy(GameObject.FindGameObjectWithTag("Manager"));
             Object.Destroy(Player);
-            Frames(1);
+            Engine.Frames(1);
             GameObject lone = Object.Instantiate(Example.Prefabs.Character, new Vector3(0f, 1f, 0f), Quaternion.identity);
-            Frames(2);
+            Engine.Frames(2);
             Tap("Pause");
             Assert.True(lone == null);
             Assert.Equal("W1 Level 1", Scene);
@@ -168,16 +169,16 @@ namespace Tests
         {
             Start("W1 Hub");
             Find<transitionManager>().loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
-            Frames(200);
+            Engine.Frames(200);
             GameObject before = Player;
             Transform button = Find("Reset Button").transform;
             Press("Reset");
-            Frames(30);
+            Engine.Frames(30);
             Assert.InRange(button.localScale.x, 1.4f, 1.6f);
-            Frames(35);
+            Engine.Frames(35);
             Release("Reset");
             Assert.True(Find<transitionManager>().transitionActive);
-            Frames(80);
+            Engine.Frames(80);
             Assert.True(before == null);
             Assert.NotNull(Player);
             Assert.Equal("W1 Level 1", Scene);
@@ -191,14 +192,14 @@ namespace Tests
         {
             Start("W1 Level 1");
             Tap("Pause");
-            Assert.True(Click("Quit Level"));
+            Assert.True(Game.Click("Quit Level"));
             Assert.False(Find("Pause Menu").activeSelf);
             Assert.Equal(1f, Time.timeScale);
-            Frames(200);
+            Engine.Frames(200);
             Assert.Equal("W1 Hub", Scene);
             Tap("Pause");
             Assert.False(Engine.QuitRequested);
-            Assert.True(Click("Quit Game"));
+            Assert.True(Game.Click("Quit Game"));
             Assert.True(Engine.QuitRequested);
             NoErrors();
         }
@@ -210,14 +211,14 @@ namespace Tests
             TrailRenderer trail = Player.GetComponentInChildren<TrailRenderer>();
             Assert.True(trail.enabled);
             OpenOptions();
-            Assert.True(Click("Hold Longer"));
-            Frames(1);
+            Assert.True(Game.Click("Hold Longer"));
+            Engine.Frames(1);
             Assert.Equal(0.5f, InputSystem.settings.defaultHoldTime);
             Assert.Equal("0.5", Label("Hold Length Value"));
             Tap("RightBumper");
             Assert.True(Find<Toggle>("Trails Toggle").isOn);
-            Assert.True(Click("Trails Option"));
-            Frames(1);
+            Assert.True(Game.Click("Trails Option"));
+            Engine.Frames(1);
             Assert.False(Find<Toggle>("Trails Toggle").isOn);
             Assert.False(trail.enabled);
             Assert.Equal("100", Label("Character Audio Value"));
@@ -235,7 +236,7 @@ namespace Tests
             OpenOptions();
             Assert.Equal("J", Find<rebindRevertButton>().path);
             Tap("UnPause");
-            Restart("W1 Level 1");
+            Start("W1 Level 1");
             Assert.Equal("<Keyboard>/j", Example.Inputs.Find("Jump").bindings[1].effectivePath);
             NoErrors();
         }
@@ -261,11 +262,11 @@ namespace Tests
             Assert.True(Find("Reset Keyboard").activeSelf);
             Assert.False(Player.GetComponent<Throw>().usingGamepad);
             Put(Player, 8f, 1f);
-            Frames(40);
+            Engine.Frames(40);
             Assert.Equal(-550f, Y("Tutorial"), 1);
             Assert.EndsWith(" to pick up and throw", Label("Tutorial Prompt Text"));
             Put(Player, -4f, 1f);
-            Frames(2);
+            Engine.Frames(2);
             Assert.Null(Label("Tutorial Prompt Text"));
             NoErrors();
         }
@@ -277,9 +278,9 @@ namespace Tests
             OpenOptions();
             Tap("RightBumper");
             Tap("RightBumper");
-            Assert.True(Click("Language"));
+            Assert.True(Game.Click("Language"));
             Assert.Equal("Pause", Label("Title"));
-            Assert.True(Click("Language"));
+            Assert.True(Game.Click("Language"));
             Assert.Equal("Paused", Label("Title"));
             NoErrors();
         }
@@ -290,10 +291,10 @@ namespace Tests
             Start("W1 Level 1");
             Tap("Pause");
             bool before = Screen.fullScreen;
-            Assert.True(Click("Full Screen"));
+            Assert.True(Game.Click("Full Screen"));
             Assert.Equal(!before, Screen.fullScreen);
             Assert.Equal("Windowed", Label("Full Screen Label"));
-            Assert.True(Click("Full Screen"));
+            Assert.True(Game.Click("Full Screen"));
             Assert.Equal(before, Screen.fullScreen);
             Assert.Equal("Full Screen", Label("Full Screen Label"));
             NoErrors();
@@ -304,8 +305,8 @@ namespace Tests
         {
             Start("Title Screen");
             GameObject manager = GameObject.FindGameObjectWithTag("Manager");
-            Assert.True(Click("Start"));
-            Frames(200);
+            Assert.True(Game.Click("Start"));
+            Engine.Frames(200);
             Assert.Equal("W1 Hub", Scene);
             Assert.True(manager != null);
             Assert.Same(manager, GameObject.FindGameObjectWithTag("Manager"));
@@ -323,14 +324,14 @@ namespace Tests
             Engine.Set(Find<keyScript>(), "returnToHub", false);
             TakeKey();
             Assert.Equal("W1 Level 1", Scene);
-            Frames(30);
+            Engine.Frames(30);
             Assert.Equal(0f, Y("Key HUD"), 2);
             Assert.Equal("1", Label("Key HUD Count"));
-            Restart("W1 Level 1");
+            Start("W1 Level 1");
             Assert.True(Find<progressManager>().keysCollected[1]);
             Assert.Equal(1, Find<progressManager>().totalKeysCollected);
             Assert.False(Find("Key").activeSelf);
-            Restart("W1 Hub");
+            Start("W1 Hub");
             Assert.False(Find("Screen").activeSelf);
             Assert.True(Find<PanelFunctions>("Next Hub Panel").panelIsOn);
             NoErrors();
@@ -355,12 +356,12 @@ namespace Tests
             Start("W1 Level 1");
             Example.Inputs.Find("Action").ApplyBindingOverride(1, "<Keyboard>/k");
             OpenOptions();
-            Assert.True(Click("Hold Longer"));
+            Assert.True(Game.Click("Hold Longer"));
             Tap("RightBumper");
-            Assert.True(Click("Trails Option"));
+            Assert.True(Game.Click("Trails Option"));
             if (close == "UnPause") Tap("UnPause");
-            else Assert.True(Click(close));
-            Restart("W1 Level 1");
+            else Assert.True(Game.Click(close));
+            Start("W1 Level 1");
             optionsManagement oms = Find<optionsManagement>();
             Assert.Equal(!kept, oms.ax_ShowTrails);
             Assert.Equal(kept ? 0.5f : 0.4f, oms.ax_defaultHold);
@@ -382,7 +383,7 @@ namespace Tests
             nextHubDoor door = Find<nextHubDoor>();
             Engine.Set(door, "keysRequired", keys);
             Engine.Set(door, "openOnUpdate", true);
-            Frames(1);
+            Engine.Frames(1);
             Assert.Equal(first, Art("First Number"));
             Assert.Equal(second, Art("Second Number"));
             Assert.Equal(panelOn, Find<PanelFunctions>("Next Hub Panel").panelIsOn);
@@ -425,13 +426,13 @@ namespace Tests
             Tap("LeftBumper");
             Assert.Equal(0, tabs.currentTab);
             Assert.True(Find("Controls Page").activeSelf);
-            Assert.False(Click("Controls Tab"));
+            Assert.False(Game.Click("Controls Tab"));
             for (int i = 0; i < 3; i++) Tap("RightBumper");
             Assert.Equal(2, tabs.currentTab);
             Assert.True(Find("Language Page").activeSelf);
             Assert.False(Find("Options Page").activeSelf);
             Assert.False(Find<Button>("Language Tab").interactable);
-            Assert.True(Click("Controls Tab"));
+            Assert.True(Game.Click("Controls Tab"));
             Assert.True(Find("Controls Page").activeSelf);
             Assert.False(Find<Button>("Controls Tab").interactable);
             Assert.True(Find<Button>("Language Tab").interactable);
@@ -443,11 +444,11 @@ namespace Tests
             Start("W1 Level 1");
             transitionManager tm = Find<transitionManager>();
             tm.loadNewLevel("W1 Hub", transitionManager.TransitionType.Magnet);
-            Frames(5);
+            Engine.Frames(5);
             tm.loadNewLevel("Title Screen", transitionManager.TransitionType.Reset);
             Tap("Pause");
             Assert.False(Find("Pause Menu").activeSelf);
-            Frames(200);
+            Engine.Frames(200);
             Assert.Equal("W1 Hub", Scene);
             Assert.False(tm.transitionActive);
             tm.loadNewLevel("W1 Level 1", transitionManager.TransitionType.Reset);
@@ -464,9 +465,9 @@ namespace Tests
             Find<levelManager>().currentLevelType = type;
             GameObject before = Player;
             Press("Reset");
-            Frames(frames);
+            Engine.Frames(frames);
             Release("Reset");
-            Frames(60);
+            Engine.Frames(60);
             Assert.False(Find<transitionManager>().transitionActive);
             Assert.Same(before, Player);
             Assert.Equal(1f, Find("Reset Button").transform.localScale.x);

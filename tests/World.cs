@@ -32,14 +32,6 @@ namespace Tests
             Engine.Frames(frames);
         }
 
-        // A restart of the program: the world is wiped, saved data stays.
-        protected void Restart(string scene, int frames = 10)
-        {
-            Start(scene, frames);
-        }
-
-        protected static void Frames(int count) { Engine.Frames(count); }
-
         protected static GameObject Find(string name)
         {
             foreach (GameObject go in GameObject.scene.ToArray())
@@ -69,14 +61,10 @@ namespace Tests
         protected static void Tap(string action, int frames = 2)
         {
             Press(action);
-            Frames(frames);
+            Engine.Frames(frames);
             Release(action);
-            Frames(1);
+            Engine.Frames(1);
         }
-
-        protected static bool Click(string name) { return Game.Click(name); }
-
-        protected static object Field(object target, string name) { return Engine.Get(target, name); }
 
         // Puts an object somewhere, body and all, as if it had got there.
         protected static void Put(GameObject go, float x, float y)
