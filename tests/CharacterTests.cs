@@ -261,16 +261,21 @@ namespace Tests
             GameObject magnet = Magnet;
             PickUpMagnet();
             // Held at the hand, inside the blue field that hangs from y 5 to y 2.
-            Put(Player, 7.2f, 3.2f);
+            Put(Player, 8f, 3.2f);
             Engine.Frames(5);
             Carry carry = Player.GetComponent<Carry>();
             Assert.True(magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.True(carry.holdingAnAttractedMagnet);
             Assert.Equal(90f, Player.GetComponent<HingeJoint2D>().limits.min);
             Assert.Equal(2f, Engine.Get(Player.GetComponent<Move>(), "airAccelToUse"));
+            // The field's pull on the magnet holds the robot up through the joint.
+            Engine.Frames(30);
+            Assert.True(Player.transform.position.y > 3f);
 
-            Put(Player, 3f, 0.8f);
+            // Held in the red floor field at x 12: the other colour doesn't attract it.
+            Put(Player, 11.2f, 0.8f);
             Engine.Frames(5);
+            Assert.False(carry.holdingAnAttractedMagnet);
             Assert.False(magnet.GetComponent<MagnetAttraction>().beingAttracted);
             Assert.Equal(20f, Player.GetComponent<HingeJoint2D>().limits.min);
             Assert.Equal(50f, Engine.Get(Player.GetComponent<Move>(), "airAccelToUse"));
@@ -384,6 +389,8 @@ namespace Tests
             Throw thrower = Player.GetComponent<Throw>();
             Assert.Equal(stick < 0.4f, thrower.tooWeak);
             Assert.Equal(limit, Player.GetComponent<HingeJoint2D>().limits.min);
+            float z = Magnet.transform.eulerAngles.z;
+            Assert.True(z <= limit + 0.01f || z >= 360f - limit - 0.01f);
             Release("Throw");
             Step();
             Assert.Equal(!thrown, Player.GetComponent<Carry>().carryingAnObject);
@@ -415,6 +422,30 @@ namespace Tests
             Press("Action");
             Step();
             Assert.False(magnet.GetComponent<MagnetConnection>().connected);
+        }
+
+        [Fact]
+        public void Jump_WhileCarryingUsesTheJumpHeightWithAMagnet()
+        {
+            Start("W1 Level 1");
+            PickUpMagnet();
+            Engine.Frames(30);
+            Press("Jump");
+            Step();
+            Assert.Equal(Mathf.Sqrt(2f * 9.81f * 12f), Player.GetComponent<Jump>().velocity.y, 3);
+        }
+
+        // The joint holds the magnet before the contacts, so the left wall keeps it out while the robot walks on.
+        [Fact]
+        public void Joint_AWallHoldsTheCarriedMagnetOut()
+        {
+            Start("W1 Level 1");
+            GameObject magnet = Magnet;
+            PickUpMagnet();
+            Press("Movement", -1f);
+            Engine.Frames(150);
+            Assert.True(magnet.transform.position.x > -7.61f);
+            Assert.True(Player.GetComponent<Carry>().carryingAnObject);
         }
 
         [Theory]
