@@ -387,21 +387,49 @@ namespace Tests
             Assert.Equal(4.25f, Y("Top Leaf"), 2);
         }
 
-        // The way back to position one goes at speedToMoveBack, unless it is 0.
-        [Theory]
-        [InlineData(0f, false)]
-        [InlineData(6f, true)]
-        public void MoverGoesBackAtItsReturnSpeed(float back, bool home)
+        // A blue magnet dropped on the red floor panel is stolen and made a step; the panel's connect event opens the doors
+        // pair, and its disconnect, when the magnet switches colour, closes them at the slower speedToMoveBack.
+        [Fact]
+        public void RedFloorPanelStealsAMagnetAndMovesTheDoorsPair()
         {
             Start("W1 Level 1");
-            Find<movingBox>("Doors Top").speedToMoveBack = back;
+            MagnetConnection connection = Find<MagnetConnection>("Magnet");
+            Put(Player, 3f, 0.8f);
+            Engine.Frames(3);
+            Tap("Throw");
+            Tap("Action");
+            Put(Player, 11.2f, 0.8f);
+            Engine.Frames(30);
+            Tap("Throw");
+            Engine.Frames(20);
+            Assert.True(connection.connected);
+            Assert.False(((GameObject)Engine.Get(connection, "myPickUp")).activeSelf);
+            Assert.True(((GameObject)Engine.Get(connection, "myPlatform")).activeSelf);
+            Engine.Frames(65);
+            Assert.Equal(6.75f, BoxY("Doors Top"), 2);
+
+            Tap("Action");
+            Engine.Frames(65);
+            Assert.False(connection.connected);
+            Assert.InRange(BoxY("Doors Top"), 4.5f, 6f);
+            Engine.Frames(60);
+            Assert.Equal(3.75f, BoxY("Doors Top"), 2);
+            NoErrors();
+        }
+
+        // With speedToMoveBack 0 the way back goes at the way out's speed.
+        [Fact]
+        public void MoverGoesBackAtItsOwnSpeedWithoutAReturnSpeed()
+        {
+            Start("W1 Level 1");
+            Find<movingBox>("Doors Top").speedToMoveBack = 0f;
             Doors doors = Find<Doors>("Doors");
             doors.toggleDoors();
             Engine.Frames(65);
             Assert.Equal(6.75f, BoxY("Doors Top"), 2);
             doors.toggleDoors();
-            Engine.Frames(35);
-            Assert.Equal(home, Mathf.Abs(BoxY("Doors Top") - 3.75f) < 0.01f);
+            Engine.Frames(65);
+            Assert.Equal(3.75f, BoxY("Doors Top"), 2);
         }
 
         // Ground in the platform's way stops it where it is.

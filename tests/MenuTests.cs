@@ -88,6 +88,20 @@ namespace Tests
             NoErrors();
         }
 
+        // The floor button left of the hub's start closes the door again.
+        [Fact]
+        public void HubDoorClosesFromTheButtonLeftOfTheStart()
+        {
+            Start("W1 Hub");
+            Put(Player, 4f, 1f);
+            Engine.Frames(90);
+            Assert.True(Find<BoxCollider2D>("Door").enabled);
+            Put(Player, -3f, 1f);
+            Engine.Frames(90);
+            Assert.Equal(1.5f, Find("Shutters").transform.position.y, 2);
+            Assert.False(Find<BoxCollider2D>("Door").enabled);
+        }
+
         [Fact]
         public void J23_TransitionWipesLoadsAndTakesTheNewLevelsTypeSongAndHud()
         {

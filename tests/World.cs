@@ -66,10 +66,13 @@ namespace Tests
             Engine.Frames(1);
         }
 
-        // Puts an object somewhere, body and all, as if it had got there.
+        // Puts an object somewhere, body and all, as if it had got there: what the character holds comes along.
         protected static void Put(GameObject go, float x, float y)
         {
             Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
+            HingeJoint2D hand = go.GetComponent<HingeJoint2D>();
+            if (hand != null && hand.enabled && hand.connectedBody != null && !hand.connectedBody.isKinematic)
+                hand.connectedBody.position += new Vector2(x, y) - (Vector2)go.transform.position;
             go.transform.position = new Vector3(x, y, 0f);
             if (rb != null) rb.velocity = Vector2.zero;
         }
