@@ -90,6 +90,8 @@ namespace Example
         public const int MovingPlatform = 12;
         public const int RedPoles = 13;
         public const int BluePoles = 14;
+        // A stolen magnet's step; 15 is the game's own layer for a magnet stuck to a panel.
+        public const int MagnetPlatform = 16;
     }
 
     // The game's input actions: a gameplay map and a menu map, a gamepad binding first and a keyboard one second.

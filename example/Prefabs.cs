@@ -42,8 +42,8 @@ namespace Example
         static GameObject BuildCharacter()
         {
             GameObject root = Make.Obj("Character", null, 0f, 0f, "Player", Layers.Character);
-            int ground = Make.Mask(Layers.Ground);
-            int groundAndMoving = Make.Mask(Layers.Ground, Layers.MovingPlatform);
+            int ground = Make.Mask(Layers.Ground, Layers.MagnetPlatform);
+            int groundAndMoving = Make.Mask(Layers.Ground, Layers.MovingPlatform, Layers.MagnetPlatform);
 
             PhysicsMaterial2D slippy = new PhysicsMaterial2D { name = "No Friction", friction = 0f };
             Make.Add<Rigidbody2D>(root, "freezeRotation", true, "gravityScale", 1f, "sharedMaterial", slippy);
@@ -188,11 +188,13 @@ namespace Example
             poles.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
             Make.Box(poles, 0.8f, 0.8f, true);
 
-            // The reach the character's Carry looks for, and the top it stands on when a panel makes it a platform.
+            // The reach the character's Carry looks for, and the top it stands on when a panel makes it a platform: on the
+            // magnet's local bottom, which is on top once a floor panel has turned it over, and on a layer of its own that
+            // the character reads as ground and the magnet's squish check does not.
             GameObject pickUp = Make.Obj("Pick Up", root, 0f, 0f, null, Layers.Pickup);
             Make.Box(pickUp, 1.2f, 1.2f, true);
-            GameObject platform = Make.Obj("Platform", root, 0f, 0f, null, Layers.Ground);
-            Make.Box(platform, 0.8f, 0.1f, false, 0f, 0.35f);
+            GameObject platform = Make.Obj("Platform", root, 0f, 0f, null, Layers.MagnetPlatform);
+            Make.Box(platform, 0.8f, 0.1f, false, 0f, -0.35f);
             platform.SetActive(false);
             ParticleSystem death = Particles("Death Particles", root);
 

@@ -115,10 +115,11 @@ namespace Example
             Make.Add<zoneManager>(zone, "textScript", text, "tutorialNumber", 0);
             GameObject tiles = Make.Obj("Power Line", null, 8f, 7.5f);
             tiles.AddComponent<TilemapRenderer>();
-            linePower line = Make.Add<linePower>(tiles, "myLine", tiles.AddComponent<Tilemap>(), "onColour", Color.yellow, "offColour", Color.black);
+            // Both lines start off, in the off colour their OnValidate would save with the scene.
+            linePower line = Make.Add<linePower>(tiles, "myLine", Make.Add<Tilemap>(tiles, "color", Color.black), "onColour", Color.yellow, "offColour", Color.black);
             GameObject cable = Make.Obj("Power Cable", null, 8f, 6.5f);
             lineNoTile cableLine = Make.Add<lineNoTile>(cable, "topPlug", Make.Obj("Plug", cable, 0f, 1.5f).transform, "theObject", blue.transform,
-                "lineSprite", Make.Sprite(cable, "cable"), "onColour", Color.yellow, "offColour", Color.black);
+                "lineSprite", Make.Set(Make.Sprite(cable, "cable"), "color", Color.black), "onColour", Color.yellow, "offColour", Color.black);
             foreach (Object target in new Object[] { line, cableLine })
             {
                 Make.On(blue.onMagnetConnect, target, "powerOn");

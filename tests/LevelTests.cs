@@ -407,6 +407,15 @@ namespace Tests
             Assert.True(((GameObject)Engine.Get(connection, "myPlatform")).activeSelf);
             Engine.Frames(65);
             Assert.Equal(6.75f, BoxY("Doors Top"), 2);
+            // The step is ground to the robot standing on it, a Jump lifts it from there, and the magnet is not squashed.
+            Put(Player, connection.transform.position.x - 0.4f, 1.65f);
+            Engine.Frames(10);
+            Assert.True(Player.GetComponent<Character.Ground>().GetOnGround());
+            Tap("Jump", 1);
+            Engine.Frames(10);
+            Assert.True(Player.transform.position.y > 2.4f);
+            Engine.Frames(60);
+            Assert.False(connection.GetComponent<MagnetDestroy>().dead);
 
             Tap("Action");
             Engine.Frames(65);
