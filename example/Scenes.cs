@@ -130,7 +130,7 @@ namespace Example
             // magnet touching it is taken from the hands and made a step; while one is stuck there the doors pair is open.
             PanelFunctions redPanel = Panel("Red Panel", null, 12f, -0.5f, 180f, true, true, 3, 3);
             redPanel.myConnectionData.stealMagnet = redPanel.myConnectionData.makePlatform = true;
-            GameObject sticky = Make.Obj("Sticky Magnet", null, 13f, 2f);
+            GameObject sticky = Make.Obj("Sticky Magnet", null, 13f, 2f, null, Layers.Ground);
             Make.Add<Rigidbody2D>(sticky, "gravityScale", 2f);
             Make.Box(sticky, 0.8f, 0.8f);
             Make.Sprite(sticky, "sticky magnet");
