@@ -161,8 +161,8 @@ public class MagnetConnection : MonoBehaviour
 
             if(connectionData.constrainPositionInRange == true)
             {
-                //horizontal values don't change, still in world space 
-                targetPosition.x = Mathf.Clamp(transform.localPosition.x, connectionData.positionRange.x, connectionData.positionRange.y);
+                //the x chosen above is kept within the panel's range
+                targetPosition.x = Mathf.Clamp(targetPosition.x, connectionData.positionRange.x, connectionData.positionRange.y);
             }
 
             transform.localPosition = new Vector2(targetPosition.x, targetPosition.y);
@@ -252,9 +252,9 @@ public class MagnetConnection : MonoBehaviour
 
     private void OnCollisionStay2D(Collision2D collision)
     {
-        // Connects every physics step while touching, even when already connected; resetting the
-        // flag only lasts until the next Update cast.
-        if (collision.gameObject.tag == attatchTo && touchingMagneticSurface == true)
+        // Connects a magnet still touching the panel once it is free and its cooldown is over, as
+        // OnCollisionEnter2D does.
+        if (collision.gameObject.tag == attatchTo && touchingMagneticSurface == true && connected == false && coolingDownDisconnect == false)
         {
             Debug.Log("This is happening");
             connectMagnet(collision.gameObject);

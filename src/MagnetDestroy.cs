@@ -131,18 +131,21 @@ public class MagnetDestroy : MonoBehaviour
         spriteLayer.SetActive(false);
         pickUpLayer.SetActive(false);
 
-        //we alter our colour options
-        buttonScript.loseMagnet();
+        //we alter our colour options, when there is a Manager to hold them
+        if (buttonScript != null)
+        {
+            buttonScript.loseMagnet();
+        }
 
         //now we alter effects 
         deathParticles.Play();
 
-        // A one-second tween used only as a delay; timeUntilReload just sets the end value.
+        // A tween used only as a delay of timeUntilReload seconds.
         DOTween.To(
             () => timeSinceDeath, 
             x => timeSinceDeath = x, 
             timeUntilReload,
-            1).OnComplete(() => respawnMagnet());
+            timeUntilReload).OnComplete(() => respawnMagnet());
 
 
     }

@@ -32,21 +32,20 @@ public class MagnetEditor : MonoBehaviour
     {
         stateScript = GetComponent<MagnetState>();
         juiceScript = GetComponentInChildren<MagnetJuice>();
-        // Equal to blue calls makeBlue, so this re-applies the current colour rather than flipping
-        // it.
-        if (stateScript.currentState == MagnetState.States.Blue)
+        // Red becomes blue and any other state red, as MagnetState.doAction flips it.
+        if (stateScript.currentState == MagnetState.States.Red)
         {
             //make blue  
             stateScript.makeBlue();
             // False runtime flag skips the flash and particles; BecomeRed false sets blue trail
-            // colours in both branches.
+            // colours.
             juiceScript.changeState(false, false);
         }
         else
         {
             //else, make red 
             stateScript.makeRed();
-            juiceScript.changeState(false, false);
+            juiceScript.changeState(true, false);
         }
     }
 }

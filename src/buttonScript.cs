@@ -37,7 +37,8 @@ public class buttonScript : MonoBehaviour
         buttonTransform.localPosition = new Vector3(0, -pressDistance);
         buttonIsUp = false;
         buttonIsOn = true;
-        buttonSprite.color = offColour;
+        buttonSprite.color = onColour;
+        myLight.enabled = true;
     }
     void Update()
     {
@@ -53,8 +54,9 @@ public class buttonScript : MonoBehaviour
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
-        if (IsInLayerMask(collision.gameObject, canTrigger) && buttonIsUp)
+        if (IsInLayerMask(collision.gameObject, canTrigger) && buttonIsUp && !pressingInProgress)
         {
+            pressingInProgress = true;
             buttonTransform.DOLocalMoveY(-pressDistance, pressSpeed).SetEase(pressEase).OnComplete(pressFinished);
             // The colour and light change at the start of the press from the current state;
             // buttonIsOn itself only flips in pressFinished.
@@ -76,9 +78,10 @@ public class buttonScript : MonoBehaviour
     {
         Debug.Log("Button pressed");
         onButtonPressed?.Invoke();
-        // buttonIsUp becomes false only here, so a second trigger entry during the press tween can
-        // start another press.
+        // buttonIsUp becomes false only here; pressingInProgress keeps a second trigger entry
+        // during the press tween from starting another press.
         buttonIsUp = false;
+        pressingInProgress = false;
         if (buttonIsOn)
         {
             buttonIsOn = false;
@@ -89,6 +92,7 @@ public class buttonScript : MonoBehaviour
         }
         
     }
+    bool pressingInProgress;
     bool resettingInProgress;
     public void resetButton()
     {
@@ -129,9 +133,12 @@ public class buttonScript : MonoBehaviour
             if (onButtonPressed.GetPersistentTarget(0) != null)
             {
                 UnityEngine.Object target = onButtonPressed.GetPersistentTarget(0);
-                // This cast throws if that listener is not a MonoBehaviour, such as a GameObject
-                // target.
-                MonoBehaviour script = (MonoBehaviour)target;
+                // A listener that is not a component, such as a GameObject target, gets no line.
+                Component script = target as Component;
+                if (script == null)
+                {
+                    return;
+                }
                 Transform TargetTransform;
                 TargetTransform = script.transform;
                 Gizmos.color = Color.magenta;

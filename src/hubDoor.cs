@@ -35,7 +35,11 @@ public class hubDoor : MonoBehaviour
         // Only objects on physics layer 10 start the level load.
         if (collision.gameObject.layer == 10)
         {
-            transitionM.loadNewLevel(levelToLoad,transitionManager.TransitionType.Magnet);
+            // Without a Manager there is no transition to load the level by.
+            if (transitionM != null)
+            {
+                transitionM.loadNewLevel(levelToLoad,transitionManager.TransitionType.Magnet);
+            }
             // Disabling the trigger after the first entry keeps the level from loading more than
             // once.
             myDoorTrigger.enabled = false;

@@ -69,6 +69,8 @@ public class movingBox : MonoBehaviour {
             moverBecomesFrictonless = true;
         }
         boxCollider = box.GetComponent<Collider2D>();
+        // The first physics step measures its velocity from here, not from the world origin.
+        lastPosition = box.transform.position;
         onSceneStart?.Invoke();
     }
 

@@ -27,7 +27,8 @@ public class musicManager : MonoBehaviour
     public void loadNewSong(AudioClip nextSong)
     {
         myAudioPlayer.clip = nextSong;
-        // The volume is reset because a previous fade leaves it at 0.
+        // A fade still running is stopped, and the volume reset because a previous fade leaves it at 0.
+        myAudioPlayer.DOKill();
         myAudioPlayer.volume = 1f;
         myAudioPlayer.Play();
     }

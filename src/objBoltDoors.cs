@@ -93,8 +93,6 @@ public class objBoltDoors : MonoBehaviour
                 doorState = doorStates.open;
             }
 
-            doorState = doorStates.changing;
-
             topDoor.transform.DOMoveY(topDoor.transform.position.y + openAmount, openDuration).SetEase(Ease.InOutQuart);
             bottomDoor.transform.DOMoveY(bottomDoor.transform.position.y - openAmount, openDuration).SetEase(Ease.InOutQuart).OnComplete(() => { OpenOnComplete(); });
         }

@@ -44,7 +44,9 @@ public class pullswitchScript : MonoBehaviour
         // Drawn on the Character layer while held, then back behind floor objects on release.
         mySR.sortingLayerName = "Character";
         mySR.sortingOrder = 2;
-        // The on event fires only when the drop tween completes, not at the moment of the grab.
+        // The on event fires only when the drop tween completes, not at the moment of the grab; a
+        // rise still running is stopped first.
+        myRB.DOKill();
         myRB.DOMoveY(originalHeight - distanceToDrop, speedToDrop).SetEase(outEaseType).OnComplete(()=>switchTurnedOn());
     }
     
@@ -52,6 +54,8 @@ public class pullswitchScript : MonoBehaviour
     {
         mySR.sortingLayerName = "Behind Floor Objects";
         mySR.sortingOrder = 0;
+        // A drop still running is stopped, so its on event doesn't fire after the release.
+        myRB.DOKill();
         myRB.DOMoveY(originalHeight, speedToRise).SetEase(inEaseType).OnComplete(() => switchTurnedOff());
     }
 

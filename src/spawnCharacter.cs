@@ -9,7 +9,7 @@ public class spawnCharacter : MonoBehaviour
     void Awake()
     {
         // Spawning in Awake means the character exists before any Start runs.
-        Instantiate(theCharacter, transform.localPosition, transform.rotation);
+        Instantiate(theCharacter, transform.position, transform.rotation);
     }
 
     // Start is called before the first frame update

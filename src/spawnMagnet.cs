@@ -23,6 +23,6 @@ public class spawnMagnet : MonoBehaviour
     /// </summary>
     public void spawnNewMagnet()
     {
-        Instantiate(magnetPrefab, transform.localPosition, transform.rotation);
+        Instantiate(magnetPrefab, transform.position, transform.rotation);
     }
 }

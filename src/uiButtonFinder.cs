@@ -46,6 +46,7 @@ public class uiButtonFinder : MonoBehaviour
             case "Right Bumper":
             case "RB":
                 return buttonSprites[14];
+            case "Right Trigger":
             case "RT":
                 return buttonSprites[16];
             case "Y":

@@ -338,9 +338,16 @@ namespace Tests
             Assert.False(hud.magnetIsAwake);
             Assert.Equal((Color)Engine.Get(hud, "offColour"), ((Image)Engine.Get(hud, "magnetButtonSprite")).color);
             Assert.True(((ParticleSystem)Engine.Get(destroy, "deathParticles")).isPlaying);
+            // The Manager gone, the new magnet has no HUD button and dies and respawns all the same.
+            Object.Destroy(GameObject.FindGameObjectWithTag("Manager"));
             Engine.Frames(65);
             Assert.True(magnet == null);
             Assert.Equal(new Vector3(4f, 1f, 0f), Find("Magnet Spawn").transform.position);
+            GameObject second = Magnet;
+            Assert.NotNull(second);
+            Put(second, 28f, 0.4f);
+            Engine.Frames(100);
+            Assert.True(second == null);
             Assert.NotNull(Magnet);
             NoErrors();
         }

@@ -83,7 +83,12 @@ namespace Tests
             Transform cap = ((Transform)Engine.Get(button, "buttonTransform"));
             int[] resets = Count(((UnityEvent)Engine.Get(button, "onButtonReset")));
             Put(Player, 16f, 0.8f);
-            Engine.Frames(40);
+            int[] presses = Count(((UnityEvent)Engine.Get(button, "onButtonPressed")));
+            Engine.Frames(2);
+            // The magnet comes in while the press is under way: still one press.
+            Put(Find("Magnet"), 15.4f, 0.4f);
+            Engine.Frames(38);
+            Assert.Equal(1, presses[0]);
             Assert.Equal(-0.15f, cap.localPosition.y, 3);
             Assert.Equal(Color.green, ((SpriteRenderer)Engine.Get(button, "buttonSprite")).color);
             Assert.True(((Light2D)Engine.Get(button, "myLight")).enabled);
@@ -92,6 +97,7 @@ namespace Tests
             Assert.Equal(0f, ((Sequence)Engine.Get(Find<movingBox>("Moving Platform"), "sequence")).timeScale);
 
             Put(Player, 10f, 0.8f);
+            Put(Find("Magnet"), 10f, 0.4f);
             Engine.Frames(15);
             Assert.True(button.buttonIsUp);
             Assert.Equal(0f, cap.localPosition.y, 3);
@@ -217,6 +223,17 @@ namespace Tests
             Engine.Frames(25);
             Assert.Equal(2.2f, Y("Handle"), 2);
             Assert.Equal(1, off[0]);
+
+            // Taken and let go again before it is down: it goes back up, and the on event doesn't come late.
+            Put(Player, 45f, 0.8f);
+            Engine.Frames(3);
+            Tap("Throw");
+            Engine.Frames(3);
+            Tap("Throw");
+            Engine.Frames(25);
+            Assert.Equal(2.2f, Y("Handle"), 2);
+            Assert.Equal(1, on[0]);
+            Assert.Equal(2, off[0]);
             NoErrors();
         }
 
@@ -374,6 +391,20 @@ namespace Tests
             Engine.Frames(65);
             Assert.Equal(objBoltDoors.doorStates.closed, doors.doorState);
             Assert.Equal(4.25f, Y("Top Leaf"), 2);
+        }
+
+        // With overrideChanging the state is set at once, so a toggle while the leaves move is taken.
+        [Fact]
+        public void BoltDoorsWithOverrideTakeTogglesWhileMoving()
+        {
+            Start("W1 Level 1");
+            objBoltDoors doors = Engine.Set(Find<objBoltDoors>("Bolt Doors"), "overrideChanging", true);
+            doors.GetComponent<doorBrain>().enabled = false;
+            doors.ToggleDoors();
+            Assert.Equal(objBoltDoors.doorStates.open, doors.doorState);
+            Engine.Frames(30);
+            doors.ToggleDoors();
+            Assert.Equal(objBoltDoors.doorStates.closed, doors.doorState);
         }
 
         // Any one of the four lights off keeps the bolt doors shut.

@@ -109,6 +109,8 @@ namespace Tests
             Game.Click("Start");
             Engine.Frames(240);
             Assert.Equal(0f, Y("Key HUD"), 2);
+            // A fade-out longer than the wipes doesn't carry on into the new song.
+            Engine.Set(Find<musicManager>(), "fadeOutDuration", 5f);
             transitionManager tm = Find<transitionManager>();
             Transform wipe = Find("Magnet Transition").transform.GetChild(0);
             tm.loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
@@ -163,9 +165,11 @@ namespace Tests
             NoErrors();
         }
 
-        // A character that wakes with no Manager counts as in a test level: Pause reloads the scene.
-        [Fact]
-        public void PauseWithoutAManagerReloadsTheScene()
+        // A character that wakes with no Manager counts as in a test level: Pause, or a completed Reset hold, reloads the scene.
+        [Theory]
+        [InlineData("Pause", 2)]
+        [InlineData("Reset", 70)]
+        public void PauseOrResetWithoutAManagerReloadsTheScene(string action, int frames)
         {
             Start("W1 Level 1");
             Object.Destroy(GameObject.FindGameObjectWithTag("Manager"));
@@ -173,9 +177,10 @@ namespace Tests
             Engine.Frames(1);
             GameObject lone = Object.Instantiate(Example.Prefabs.Character, new Vector3(0f, 1f, 0f), Quaternion.identity);
             Engine.Frames(2);
-            Tap("Pause");
+            Tap(action, frames);
             Assert.True(lone == null);
             Assert.Equal("W1 Level 1", Scene);
+            NoErrors();
         }
 
         [Fact]

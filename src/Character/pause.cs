@@ -71,7 +71,7 @@ namespace Character {
 
       public void uiPassThroughBack(InputAction.CallbackContext context) {
         // Back acts on started, so it responds on press rather than release.
-        if (context.started == true) {
+        if (context.started == true && testLevel == false) {
           if (canUseTabs == true) {
             uiManagementScript.closeOptions();
           }
@@ -125,15 +125,16 @@ namespace Character {
 
       public void quickResetHold(InputAction.CallbackContext context) {
         // Only the hold interaction is handled: started begins the reset indicator, performed
-        // resets the level once the hold completes, and canceled stops the indicator.
+        // resets the level once the hold completes, and canceled stops the indicator. A test level
+        // has no indicator, so only the reset itself runs there.
         if (context.interaction is HoldInteraction) {
-          if (context.started) {
+          if (context.started && testLevel == false) {
             resetLevelScript.startReset();
           }
           if (context.performed) {
             quickReset();
           }
-          if (context.canceled) {
+          if (context.canceled && testLevel == false) {
             resetLevelScript.stopReset();
           }
         }

@@ -21,7 +21,7 @@ namespace Character {
       GameObject theManager = GameObject.FindGameObjectWithTag("Manager");
       if (theManager != null) {
         uiMagnetButton magnetUIScript = theManager.GetComponentInChildren<uiMagnetButton>();
-        magnetUIScript.addMagnet(currentMagnet);
+        magnetUIScript.addMagnet(theMagnet);
       }
     }
 

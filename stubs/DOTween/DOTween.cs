@@ -130,7 +130,7 @@ namespace DG.Tweening
     // Moves a few floats (a position, a color, a volume...) from the start value, read when it starts, to the end.
     public sealed class Tweener : Tween
     {
-        UnityEngine.Object target;
+        internal UnityEngine.Object target;
         bool hasTarget;
         Func<float[]> get;
         Action<float[]> set;

@@ -69,6 +69,15 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        // Kills the running tweens made on this target, without OnComplete.
+        public static void DOKill(this Component target)
+        {
+            foreach (Tween t in DOTween.active)
+            {
+                if (t is Tweener tweener && ReferenceEquals(tweener.target, target)) t.killed = true;
+            }
+        }
+
         public static Tweener DOMoveY(this Transform t, float endValue, float duration)
         {
             return Tweener.Make(t, duration, () => new[] { t.position.y }, v => { Vector3 p = t.position; p.y = v[0]; t.position = p; }, endValue);
