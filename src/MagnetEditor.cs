@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 //NOTE 
-//This script is not Functional and can be left alone.
+//This script is only an editor helper and can be left alone.
 
 //The Intended purpose below was to give me an editor button so I could alter the magnets state by clicking a button, but now that  have a script that's really easy to use, this can definitely not be used. 
 public class MagnetEditor : MonoBehaviour
