@@ -5,7 +5,7 @@ public class progressManager : MonoBehaviour
     /// <summary>
     /// Five slots; keyID must be 0 to 4, otherwise indexing throws IndexOutOfRangeException.
     /// </summary>
-    public bool[] keysCollected = new bool[(5)];
+    public bool[] keysCollected = new bool[5];
     public int totalKeysCollected;
 
     progressSaveLoad saveLoadScript;

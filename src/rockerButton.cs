@@ -189,7 +189,7 @@ public class rockerButton : MonoBehaviour
             {
                 Object target = onButtonTurnedOn.GetPersistentTarget(0);
 
-                Transform targetedObject = target is GameObject ? ((GameObject)target).transform : (target is Component ? ((Component)target).transform : null);
+                Transform targetedObject = target is GameObject targetGameObject ? targetGameObject.transform : (target is Component targetComponent ? targetComponent.transform : null);
 
                 if (targetedObject != null)
                 {

@@ -55,7 +55,7 @@ namespace Character {
           spriteR.color = c;
 
           //make sure the points get smaller in reverse order
-          points[i].transform.localScale = new Vector3 (Mathf.Pow(.97f, (float)i), Mathf.Pow(.97f, (float)i));
+          points[i].transform.localScale = new Vector3 (Mathf.Pow(.97f, i), Mathf.Pow(.97f, i));
 
           //check if the trajectory is currently displaying
           if (throwScript.currentlyAiming) {
