@@ -139,10 +139,8 @@ public class buttonScript : MonoBehaviour
                 {
                     return;
                 }
-                Transform TargetTransform;
-                TargetTransform = script.transform;
                 Gizmos.color = Color.magenta;
-                Gizmos.DrawLine(this.transform.position, TargetTransform.position);
+                Gizmos.DrawLine(this.transform.position, script.transform.position);
             }
         }
     }

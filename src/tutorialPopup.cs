@@ -62,7 +62,7 @@ public class tutorialPopup : MonoBehaviour
         if (kebTest.Length == 1)
         {
             keyImage.sprite = buttonFinderScript.getControllerIcon("empty");
-            keyText.text = kebTest.ToString();
+            keyText.text = kebTest;
         }
         else
         {
