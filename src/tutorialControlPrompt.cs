@@ -13,10 +13,10 @@ public class tutorialControlPrompt : MonoBehaviour
 
     void Start()
     {
-        GameObject tutorialObject = GameObject.FindGameObjectWithTag("Manager");
-        if (tutorialObject != null)
+        GameObject manager = GameObject.FindGameObjectWithTag("Manager");
+        if (manager != null)
         {
-            buttonFinder = tutorialObject.GetComponentInChildren<uiButtonFinder>();
+            buttonFinder = manager.GetComponentInChildren<uiButtonFinder>();
         }
         mySR = GetComponent<SpriteRenderer>();
     }
@@ -27,7 +27,7 @@ public class tutorialControlPrompt : MonoBehaviour
     /// </summary>
     private void Update()
     {
-        string currentKeyboard = actionToUse.action.GetBindingDisplayString(InputBinding.DisplayStringOptions.DontIncludeInteractions);
-        mySR.sprite = buttonFinder.getControllerIcon(currentKeyboard);
+        string buttonMap = actionToUse.action.GetBindingDisplayString(InputBinding.DisplayStringOptions.DontIncludeInteractions);
+        mySR.sprite = buttonFinder.getControllerIcon(buttonMap);
     }
 }

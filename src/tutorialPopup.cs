@@ -52,21 +52,21 @@ public class tutorialPopup : MonoBehaviour
         buttonMap = Buttons[tutorialToShow].action.GetBindingDisplayString(InputBinding.DisplayStringOptions.DontIncludeInteractions);
 
         //now we want the keyboard string too
-        string kebTest = Buttons[tutorialToShow].action.bindings[1].ToDisplayString(InputBinding.DisplayStringOptions.DontIncludeInteractions);
+        string keyboardKeyName = Buttons[tutorialToShow].action.bindings[1].ToDisplayString(InputBinding.DisplayStringOptions.DontIncludeInteractions);
 
         //generate for new control icon
         controllerImage.sprite = buttonFinderScript.getControllerIcon(buttonMap);
 
         // A single-character key, e.g. "E", is drawn as text over the "empty" sprite; longer names
         // such as "Space" use their own sprite.
-        if (kebTest.Length == 1)
+        if (keyboardKeyName.Length == 1)
         {
             keyImage.sprite = buttonFinderScript.getControllerIcon("empty");
-            keyText.text = kebTest;
+            keyText.text = keyboardKeyName;
         }
         else
         {
-            keyImage.sprite = buttonFinderScript.getControllerIcon(kebTest);
+            keyImage.sprite = buttonFinderScript.getControllerIcon(keyboardKeyName);
             keyText.text = "";
         }
     }

@@ -8,11 +8,11 @@ public class tutorialZone : MonoBehaviour
 
     void Start()
     {
-        GameObject tutorialObject = GameObject.FindGameObjectWithTag("Manager");
+        GameObject manager = GameObject.FindGameObjectWithTag("Manager");
 
-        if (tutorialObject != null)
+        if (manager != null)
         {
-            tutorialScript = tutorialObject.GetComponentInChildren<tutorialPopup>();
+            tutorialScript = manager.GetComponentInChildren<tutorialPopup>();
         }
         else
         {
