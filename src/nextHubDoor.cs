@@ -30,15 +30,15 @@ public class nextHubDoor : MonoBehaviour
         if (keysRequired < 10)
         {
             firstNumber.sprite = numberSprites[0];
-            int temp = int.Parse(keysRequired.ToString()[0].ToString());
-            secondNumber.sprite = numberSprites[temp];
+            int digit = int.Parse(keysRequired.ToString()[0].ToString());
+            secondNumber.sprite = numberSprites[digit];
         }
         else
         {
-            int temp = int.Parse(keysRequired.ToString()[0].ToString());
-            firstNumber.sprite = numberSprites[temp];
-            temp = int.Parse(keysRequired.ToString()[1].ToString());
-            secondNumber.sprite = numberSprites[temp];
+            int digit = int.Parse(keysRequired.ToString()[0].ToString());
+            firstNumber.sprite = numberSprites[digit];
+            digit = int.Parse(keysRequired.ToString()[1].ToString());
+            secondNumber.sprite = numberSprites[digit];
         }
     }
 

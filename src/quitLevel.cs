@@ -22,8 +22,8 @@ public class quitLevel : MonoBehaviour
     {
         // The hub name is the first two characters of the scene name plus " Hub", so "W1 Level 3"
         // gives "W1 Hub". Names shorter than two characters throw ArgumentOutOfRangeException.
-        string myString = SceneManager.GetActiveScene().name.Substring(0, 2);
-        string levelString = myString + " Hub";
+        string worldName = SceneManager.GetActiveScene().name.Substring(0, 2);
+        string levelString = worldName + " Hub";
         transitionManagmentScript.loadNewLevel(levelString, transitionManager.TransitionType.Magnet);
 
         uiManagementScript.closePauseMenu(false, false);

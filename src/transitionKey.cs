@@ -49,15 +49,15 @@ public class transitionKey : MonoBehaviour
 
         // Only alpha differs between these two, so the tweens fade in and out without changing
         // hue.
-        Color black = new Color (255.0f, 255.0f, 255.0f, 1.0f);
+        Color opaque = new Color (255.0f, 255.0f, 255.0f, 1.0f);
         Color transparent = new Color(255.0f, 255.0f, 255.0f, 0.0f);
 
         keySequence = DOTween.Sequence();
 
         keySequence
             .Append(blackOverlay.DOScaleX(19.2f, wipeDuration).SetEase(easeType))
-            .Append(keyIcon.DOColor(black, keyFadeDuration))
-            .Append(keyCountText.DOColor(black, textFadeDuration))
+            .Append(keyIcon.DOColor(opaque, keyFadeDuration))
+            .Append(keyCountText.DOColor(opaque, textFadeDuration))
             .AppendInterval(intervalBeforeNumber)
             .AppendCallback(() => updateNumber())
             .AppendInterval(intervalAfterNumber)

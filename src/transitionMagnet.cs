@@ -31,13 +31,13 @@ public class transitionMagnet : MonoBehaviour
 
     public void enterTransitionMagnet()
     {
-        Color black = new Color(255.0f, 255.0f, 255.0f, 1.0f);
+        Color opaque = new Color(255.0f, 255.0f, 255.0f, 1.0f);
         Color transparent = new Color(255.0f, 255.0f, 255.0f, 0.0f);
 
         magSequence = DOTween.Sequence();
 
         magSequence
-            .Append(magnetIcon.DOColor(black, magnetFadeDuration))
+            .Append(magnetIcon.DOColor(opaque, magnetFadeDuration))
             .AppendInterval(magnetHoldDuration)
             .Append(magnetIcon.DOColor(transparent, magnetFadeDuration))
             .Append(blackOverlay.DOScaleX(0.0f, wipeDuration).SetEase(easeType).OnComplete(() => transitonManagerScript.newLevelHasLoaded()));
