@@ -55,7 +55,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J1_Walk_AcceleratesToMaxSpeedFacingItsWay()
+        public void Walk_AcceleratesToMaxSpeedFacingItsWay()
         {
             Start("W1 Level 1");
             Rigidbody2D body = Player.GetComponent<Rigidbody2D>();
@@ -83,7 +83,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_Jump_RisesAtTheJumpSpeedAndLands()
+        public void Jump_RisesAtTheJumpSpeedAndLands()
         {
             Start("W1 Level 1");
             Jump jump = Player.GetComponent<Jump>();
@@ -112,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_PickUp_TakesTheMagnetInReach()
+        public void PickUp_TakesTheMagnetInReach()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_AimAndThrow_FliesAlongTheDrawnTrajectory()
+        public void AimAndThrow_FliesAlongTheDrawnTrajectory()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -182,7 +182,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_Drop_JumpLetsGoOfAConnectedMagnet()
+        public void Drop_JumpLetsGoOfAConnectedMagnet()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -201,7 +201,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_SwitchColour_LetsGoOfThePanelAndTurnsBlue()
+        public void SwitchColour_LetsGoOfThePanelAndTurnsBlue()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -229,7 +229,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_SquashedCharacter_DiesAndTheLevelResets()
+        public void SquashedCharacter_DiesAndTheLevelResets()
         {
             Start("W1 Level 1");
             GameObject robot = Player;
@@ -255,7 +255,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_MagnetInField_IsAttractedWhileHeldAndLeavingClearsIt()
+        public void MagnetInField_IsAttractedWhileHeldAndLeavingClearsIt()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -283,7 +283,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_MagnetTouchingPanel_SticksToIt()
+        public void MagnetTouchingPanel_SticksToIt()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;
@@ -306,7 +306,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_StickyMagnet_SticksToTheRedPanelItFallsOn()
+        public void StickyMagnet_SticksToTheRedPanelItFallsOn()
         {
             Start("W1 Level 1", 30);
             GameObject sticky = Find("Sticky Magnet");
@@ -316,7 +316,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_SquashedMagnet_IsDestroyedAndRespawns()
+        public void SquashedMagnet_IsDestroyedAndRespawns()
         {
             Start("W1 Level 1");
             GameObject magnet = Magnet;

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    // The level's machinery in "W1 Level 1" (jobs J12-J20) and the rules it rests on.
+    // The level's machinery in "W1 Level 1" and the rules it rests on.
     public class LevelTests : World
     {
         // Counts the raises of a serialized event.
@@ -31,7 +31,6 @@ namespace Tests
             }
         }
 
-        // J12
         [Fact]
         public void PanelSwitchesColourTurnsOffAndOnAndLaysOutItsField()
         {
@@ -74,7 +73,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J13
         [Fact]
         public void FloorButtonPressesThenRisesOnceLeft()
         {
@@ -105,7 +103,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J14
         [Fact]
         public void RockerButtonTurnsOnThenOff()
         {
@@ -133,7 +130,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J15
         [Fact]
         public void PlatformCarriesTheCharacterAndDoorsMove()
         {
@@ -160,7 +156,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J16
         [Fact]
         public void BoltDoorsOpenWithAllFourLightsAndCloseWithout()
         {
@@ -184,7 +179,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J17
         [Fact]
         public void PushWallTurnsDownFromTheSideAndBackFromTheTop()
         {
@@ -204,7 +198,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J18
         [Fact]
         public void PullSwitchGoesDownWhenTakenAndUpWhenLetGo()
         {
@@ -237,7 +230,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J19
         [Fact]
         public void PowerLinesAndLightsSwitch()
         {
@@ -269,7 +261,6 @@ namespace Tests
             NoErrors();
         }
 
-        // J20
         [Fact]
         public void SceneDressingFollowsCameraChainSpinsAndShadows()
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Jobs J21-J32: keys, hub doors, transitions, the pause menu and its options, prompts and text; then their rules.
+    // Keys, hub doors, transitions, the pause menu and its options, prompts and text; then their rules.
     public class MenuTests : World
     {
         static string Scene { get { return SceneManager.GetActiveScene().name; } }
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J21_KeyIsSavedAndTakesTheCharacterToTheHubShowingTheTotal()
+        public void KeyIsSavedAndTakesTheCharacterToTheHubShowingTheTotal()
         {
             Start("W1 Level 1");
             progressManager progress = Find<progressManager>();
@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_ButtonLiftsTheShuttersAndTheOpenDoorLoadsItsLevel()
+        public void ButtonLiftsTheShuttersAndTheOpenDoorLoadsItsLevel()
         {
             Start("W1 Hub");
             Transform shutters = Find("Shutters").transform;
@@ -103,7 +103,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J23_TransitionWipesLoadsAndTakesTheNewLevelsTypeSongAndHud()
+        public void TransitionWipesLoadsAndTakesTheNewLevelsTypeSongAndHud()
         {
             Start("Title Screen");
             Game.Click("Start");
@@ -138,7 +138,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J24_PauseMenuStopsTimeSwapsMapsMovesTabsAndSavesOnClose()
+        public void PauseMenuStopsTimeSwapsMapsMovesTabsAndSavesOnClose()
         {
             Start("W1 Level 1");
             PlayerInput pi = Player.GetComponent<PlayerInput>();
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J25_HoldingResetGrowsTheButtonAndReloadsThePlatformerLevel()
+        public void HoldingResetGrowsTheButtonAndReloadsThePlatformerLevel()
         {
             Start("W1 Hub");
             Find<transitionManager>().loadNewLevel("W1 Level 1", transitionManager.TransitionType.Magnet);
@@ -207,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J26_QuitLevelClosesTheMenuAndGoesToTheHubThenQuitGameQuits()
+        public void QuitLevelClosesTheMenuAndGoesToTheHubThenQuitGameQuits()
         {
             Start("W1 Level 1");
             Tap("Pause");
@@ -224,7 +224,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J27_OptionsReachTheirReadersAndShowOnToggleAndSliders()
+        public void OptionsReachTheirReadersAndShowOnToggleAndSliders()
         {
             Start("W1 Level 1");
             TrailRenderer trail = Player.GetComponentInChildren<TrailRenderer>();
@@ -248,7 +248,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J28_RebindIsShownSavedOnCloseAndAppliedOnTheNextStart()
+        public void RebindIsShownSavedOnCloseAndAppliedOnTheNextStart()
         {
             Start("W1 Level 1");
             Player.GetComponent<PlayerInput>().actions.FindActionMap("Player Input").FindAction("Jump").ApplyBindingOverride(1, "<Keyboard>/j");
@@ -261,7 +261,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J29_PromptsFollowTheSchemeAndTutorialZones()
+        public void PromptsFollowTheSchemeAndTutorialZones()
         {
             Start("W1 Level 1", 40); // the character starts inside the first tutorial zone
             Assert.Equal(-400f, Y("Tutorial"), 1);
@@ -291,7 +291,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J30_LanguageChangeRelabelsTheTitle()
+        public void LanguageChangeRelabelsTheTitle()
         {
             Start("W1 Level 1");
             OpenOptions();
@@ -305,7 +305,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J31_FullScreenButtonFlipsTheModeAndNamesTheOther()
+        public void FullScreenButtonFlipsTheModeAndNamesTheOther()
         {
             Start("W1 Level 1");
             Tap("Pause");
@@ -320,7 +320,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_StartButtonKeepsTheManagerAndLoadsTheHub()
+        public void StartButtonKeepsTheManagerAndLoadsTheHub()
         {
             Start("Title Screen");
             GameObject manager = GameObject.FindGameObjectWithTag("Manager");
