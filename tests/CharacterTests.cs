@@ -1,4 +1,5 @@
 using Character;
+using Example;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
@@ -214,7 +215,7 @@ namespace Tests
             Assert.False(attraction.magnetIsRed);
             Assert.Equal("Red Buffer Zone", attraction.attractTo);
             Assert.Equal("Metallic Red", connection.attatchTo);
-            Assert.Equal(14, Find("Poles").layer);
+            Assert.Equal(Layers.BluePoles, Find("Poles").layer);
             Assert.True(Find("Flash").GetComponent<SpriteRenderer>().enabled);
             Assert.True(Find("Change State Particles").GetComponent<ParticleSystem>().isPlaying);
             uiMagnetButton hud = Find<uiMagnetButton>();
@@ -223,7 +224,7 @@ namespace Tests
             Assert.False(connection.connected);
             Assert.False(magnet.GetComponent<Rigidbody2D>().isKinematic);
             Assert.Null(magnet.transform.parent);
-            Assert.Equal(6, magnet.layer);
+            Assert.Equal(Layers.Magnet, magnet.layer);
             Assert.False(line.powerIsOn);
             NoErrors();
         }

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Example;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Experimental.Rendering.Universal;
@@ -47,7 +48,7 @@ namespace Tests
             panel.togglePanelColour();
             Assert.Equal("Metallic Red", colour.tag);
             Assert.Equal("Red Buffer Zone", colour.magneticFieldR.tag);
-            Assert.Equal(1 << 14, field.GetComponent<AreaEffector2D>().colliderMask);
+            Assert.Equal(1 << Layers.BluePoles, field.GetComponent<AreaEffector2D>().colliderMask);
             Assert.Equal(Color.red, colour.GetComponent<SpriteRenderer>().color);
 
             panel.togglePanelOnOff();
