@@ -158,7 +158,7 @@ public class MagnetAttraction : MonoBehaviour
         
         // A point upOffSet below the centre, e.g. 0.8 below; aiming the poles from it means the
         // result depends on where poles sits relative to the body.
-        Vector2 targetPosition = new Vector3(transform.position.x, transform.position.y - (upOffSet));
+        Vector2 targetPosition = new Vector2(transform.position.x, transform.position.y - upOffSet);
         //Really simple code, possibly redundant, return a vector facing up regardless 
         direction = targetPosition - (Vector2)poles.transform.position;
     } //End of pointUp method 
